@@ -1,0 +1,27 @@
+namespace Microsoft.Applications.Telemetry
+{
+    /// <summary>
+    /// Specify the method how the Dispose function works
+    /// </summary>
+    public enum BehaviorAfterDispose 
+    {
+        /// <summary>
+        /// Zero, the default for any unset field of this type, means silently ignoring.
+        /// </summary>
+        SilentlyIgnoreExceptionsAfterDispose = 0,
+        ThrowExceptionsAfterDispose = 1,
+    }
+
+    public interface ICorrelationInfoContext
+    {
+        string OperationId { get; }
+
+        string ParentOperationId { get; }
+
+        string TransactionId { get; }
+
+        void StartOperation();
+
+        void EndOperation();
+    }
+}
