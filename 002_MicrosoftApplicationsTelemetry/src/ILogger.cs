@@ -2,6 +2,7 @@ namespace Microsoft.Applications.Telemetry
 {
     using System;
     using System.Collections.Generic;
+    using System.Diagnostics;
 
     /// <summary>
     /// Default argument values are compiled into each caller, so changing one takes effect only

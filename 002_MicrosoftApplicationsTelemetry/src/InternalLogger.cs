@@ -6,6 +6,7 @@ using Microsoft.Applications.Telemetry.Settings;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Globalization;
 using System.Linq;
 

@@ -152,7 +152,7 @@ namespace Microsoft.Applications.Telemetry
             {
                 // The size computer returns only validated or dropped; a dropped record is not
                 // batched.
-                Preconditions.AreEqual((int)recordStatus, (int)RecordSizeComputer.Result.Dropped, "not expected status");
+                Preconditions.AreEqual((int)recordStatus, (int)RecordSizeComputer.Result.RecordDropped, "not expected status");
                 return;
             }
 

@@ -3,7 +3,6 @@ namespace Microsoft.Applications.Telemetry
     using Microsoft.Applications.Telemetry.Settings;
     using DataModels;
     using External;
-    using Helpers;
 
     internal class SemanticContext : ISemanticContext
     {

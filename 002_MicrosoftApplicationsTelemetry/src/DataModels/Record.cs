@@ -5,8 +5,6 @@ using System.Diagnostics;
 using System.Text.RegularExpressions;
 using Microsoft.Applications.Telemetry.DataModels;
 using Microsoft.Applications.Telemetry.External;
-using Microsoft.Applications.Telemetry.Extensions;
-using Microsoft.Applications.Telemetry.TypeUtil;
 namespace Microsoft.Applications.Telemetry.DataModels {
 	using System;
 	using System.Collections;

@@ -79,13 +79,13 @@ namespace Microsoft.Applications.Telemetry.Diagnostics
             _sendCallFrequency = new TimedStatsCounter(
                 registrationTools,
                 "Telemetry Time between calls to send in millis",
-                "the time passed between subsequent calls to send, measured in millis.");
+                "the time passed between subsequent calls to send, measured in millis.",
+                initStopWatch: true);
 
             _sendTime = new TimedStatsCounter(
                 registrationTools,
                 "Telemetry Time taken in send in millis",
-                "the time taken in the send method, measured in millis",
-                isClientEvent: false);
+                "the time taken in the send method, measured in millis");
         }
 
         /// <summary>
@@ -142,7 +142,7 @@ namespace Microsoft.Applications.Telemetry.Diagnostics
         {
             // Only drops for lack of memory are counted here; drops for any other reason are
             // ignored.
-            if (packageDroppedArgs.DroppingReason == DroppingReason.DropReason_Memory)
+            if (packageDroppedArgs.DroppingReason == PackageDroppedArgs.Reason.MemoryLimitAchieved)
             {
                 _tokenPoolRecordsDropped.IncrementBy(packageDroppedArgs.Records.ToList().Count);
             }

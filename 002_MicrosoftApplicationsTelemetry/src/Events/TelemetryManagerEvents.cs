@@ -142,7 +142,7 @@ namespace Microsoft.Applications.Telemetry.Events
         /// Filtering here is per record, not per package token. A mixed batch still reports its
         /// non-internal records to public subscribers.
         /// </summary>
-        internal void TriggerPackageDropped(IEnumerable<RecordWithMetadata> recordsWithMetadatas, PackageDroppedArgs.Reason droppingReason, string datapackageIdentifier)
+        internal void TriggerPackageDropped(IEnumerable<RecordWithMetadata> recordsWithMetadatas, PackageDroppedArgs.Reason droppingReason, string datapackageIdentifier = null)
         {
             // Internal subscribers get the full, unfiltered set before internal records are
             // removed.

@@ -8,7 +8,7 @@ namespace Microsoft.Applications.Telemetry.External
     class Clock
     {
         private static readonly Clock _singleton = new Clock();
-        private static readonly DateTime UnixEpoch = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
+        internal static readonly DateTime UnixEpoch = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
 
         public Clock()
         {

@@ -7,7 +7,6 @@ namespace Microsoft.Applications.Telemetry.Metrics
     using System.Timers;
     using System.Linq;
     using Microsoft.Applications.Telemetry.External;
-    using Microsoft.Applications.Telemetry.Helpers;
     using Microsoft.Applications.Telemetry.Models;
 
     /// <summary>

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Microsoft.Applications.Telemetry.Diagnostics;
-using Microsoft.Applications.Telemetry.Extensions.PerformanceCounters;
 using Microsoft.Applications.Telemetry.External;
 
 namespace Microsoft.Applications.Telemetry.Settings

@@ -36,10 +36,10 @@ namespace Microsoft.Applications.Telemetry.Patterns.Listeners
             EventProperties eventProperties = new EventProperties();
 
             eventProperties.Name = UnhandledExceptionEventName;
-            eventProperties.SetProperty("Source", exception.Source, pii: PiiType.None);
-            eventProperties.SetProperty("StackTrace", exception.StackTrace, pii: PiiType.None);
-            eventProperties.SetProperty("TargetSite", exception.TargetSite == null ? null : exception.TargetSite.ToString(), pii: PiiType.None);
-            eventProperties.SetProperty("InnerException", exception.InnerException == null ? null : exception.InnerException.ToString(), pii: PiiType.None);
+            eventProperties.SetProperty("Source", exception.Source, piiKind: PiiType.None);
+            eventProperties.SetProperty("StackTrace", exception.StackTrace, piiKind: PiiType.None);
+            eventProperties.SetProperty("TargetSite", exception.TargetSite == null ? null : exception.TargetSite.ToString(), piiKind: PiiType.None);
+            eventProperties.SetProperty("InnerException", exception.InnerException == null ? null : exception.InnerException.ToString(), piiKind: PiiType.None);
             // HResult is stored as a long property.
             eventProperties.SetProperty("HResult", (long)exception.HResult);
 
