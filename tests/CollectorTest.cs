@@ -111,3 +111,41 @@ public abstract class CollectorTest : IDisposable
     }
 }
 
+/// <summary>
+/// Starts the logger layer against the collector; each test leaves it uninitialized again.
+/// </summary>
+public abstract class LogManagerTest : CollectorTest
+{
+    /// <summary>
+    /// Through LogManager.Initialize; a metric cadence shorter than LogConfiguration allows goes
+    /// into the same settings, with short batching, which then start the static manager directly.
+    /// </summary>
+    protected void Initialize(TimeSpan? metricCadence = null)
+    {
+        var configuration = new LogConfiguration
+        {
+            Source = "Tests",
+            EventCollectorUri = Url,
+            DataPackage = new DataPackageConfiguration { MaxBatchingWaitingThreshold = TimeSpan.FromMinutes(10) },
+            Transmission = new TransmissionConfiguration { WaitUntilNoRecordsTimeout = TimeSpan.FromSeconds(30) },
+        };
+        var authentication = new AuthenticationSettings("client-id", ClientKey);
+        if (metricCadence == null)
+        {
+            LogManager.Initialize(configuration, TenantToken, authentication);
+            return;
+        }
+
+        configuration.Authentication = new AuthenticationConfiguration { TenantToken = TenantToken, AuthenticationSettings = authentication };
+        var builder = configuration.GetTMBuilderFromConfig();
+        builder.MetricCadence = metricCadence;
+        builder.MaxBatchingWaitingThreshold = TimeSpan.FromMilliseconds(100);
+        StaticTelemetryManager.Initialize(builder.Build());
+    }
+
+    public override void Dispose()
+    {
+        StaticTelemetryManager.BackToUninitialized();
+        base.Dispose();
+    }
+}

@@ -239,8 +239,8 @@ namespace Microsoft.Applications.Telemetry
             }
         }
 
-        public void LogStateTransition(string name, string value, string objectClass = null, string objectId = null, 
-            string transitionSignature = null, string transitionDetail = null, long? timeToLive = null, EventProperties properties = null)
+        public void LogStateTransition(string name, string value, string transitionSignature = null, string transitionDetail = null,
+            string objectClass = null, string objectId = null, long? timeToLive = null, EventProperties properties = null)
         {
             Preconditions.IsNotNullOrEmpty(name, "Name is a required field for LogStateTransition");
             Preconditions.IsNotNullOrEmpty(value, "Value is a required field for LogStateTransition");
@@ -255,8 +255,8 @@ namespace Microsoft.Applications.Telemetry
 
         }
 
-        public void LogAlert(uint severity, string signature, string objectClass = null, string objectId = null, string category = null,
-            string detail = null, string policyId = null, long? nextAlertTime = null, EventProperties properties = null)
+        public void LogAlert(uint severity, string signature, string category = null, string detail = null, string policyId = null,
+            string objectClass = null, string objectId = null, long? nextAlertTime = null, EventProperties properties = null)
         {
 
             Preconditions.IsNotNullOrEmpty(signature, "Signature is a required field for LogAlert");

@@ -103,10 +103,10 @@ namespace Microsoft.Applications.Telemetry
                 {
                     // Any failure reports the whole taken batch as dropped with reason Unknown and
                     // the loop goes on. If the dequeue itself failed, taken is null and nothing is
-                    // reported.
+                    // reported; if packaging failed, there is no package id.
                     if (taken != null)
                     {
-                        _events.TriggerPackageDropped(taken, PackageDroppedArgs.Reason.Unknown, package.DataPackageId);
+                        _events.TriggerPackageDropped(taken, PackageDroppedArgs.Reason.Unknown, package == null ? null : package.DataPackageId);
                     }
                     LimitingTraceLogger.TraceError("Caught exception while running SendTask. Exception was: {0}", ex);
                 }

@@ -393,13 +393,13 @@ namespace Microsoft.Applications.Telemetry
                 switch (type)
                 {
                     case TelemetryManagerType.Azure:
-                        tenantToken = "<production-azure-tenant-token>";
+                        tenantToken = TenantTokens.AzureASTProdTenantToken;
                         break;
                     case TelemetryManagerType.Desktop:
-                        tenantToken = "<production-desktop-tenant-token>";
+                        tenantToken = TenantTokens.DesktopASTProdTenantToken;
                         break;
                     case TelemetryManagerType.Server:
-                        tenantToken = "<production-server-tenant-token>";
+                        tenantToken = TenantTokens.ServerASTProdTenantToken;
                         break;
                     default:
                         break;
@@ -410,13 +410,13 @@ namespace Microsoft.Applications.Telemetry
                 switch (type)
                 {
                     case TelemetryManagerType.Azure:
-                        tenantToken = "<integration-azure-tenant-token>";
+                        tenantToken = TenantTokens.AzureASTIntTenantToken;
                         break;
                     case TelemetryManagerType.Desktop:
-                        tenantToken = "<integration-desktop-tenant-token>";
+                        tenantToken = TenantTokens.DesktopASTIntTenantToken;
                         break;
                     case TelemetryManagerType.Server:
-                        tenantToken = "<integration-server-tenant-token>";
+                        tenantToken = TenantTokens.ServerASTIntTenantToken;
                         break;
                     default:
                         break;

@@ -269,8 +269,9 @@ namespace Microsoft.Applications.Telemetry.Metrics
 
             // Replace the timer
             MetricsManager._durationTimer = new Stopwatch();
-            // A new Timer has no Elapsed handler, so snapshots resume only after Initialize runs
-            // again.
+            // The old timer is stopped. A new Timer has no Elapsed handler, so snapshots resume only
+            // after Initialize runs again.
+            MetricsManager._scheduleTimerMetrics.Dispose();
             MetricsManager._scheduleTimerMetrics = new Timer();
         }
     }
