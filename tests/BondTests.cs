@@ -1,10 +1,13 @@
 namespace Tests
 {
     using System;
+    using System.Collections.Generic;
     using System.IO;
     using System.Linq;
+    using Microsoft.Applications.Telemetry.DataModels;
     using Microsoft.Bond;
     using Xunit;
+    using Record = Microsoft.Applications.Telemetry.DataModels.Record;
 
     public class BondTests
     {
@@ -12,58 +15,67 @@ namespace Tests
         const ProtocolType Simple = ProtocolType.SIMPLE_PROTOCOL;
         const ProtocolType Mafia = ProtocolType.MAFIA_PROTOCOL;
 
-        static TypeDef T(BondDataType id, ushort structDef = 0, TypeDef element = null, TypeDef key = null)
+        /// <summary>
+        /// A record with nested structs, maps, lists and nullables. Every string is set, since the
+        /// untagged simple protocol reads null back as "".
+        /// </summary>
+        static Record Sample()
         {
-            return new TypeDef { id = id, struct_def = structDef, element = element, key = key };
-        }
-
-        static StructDef S(string name, params TypeDef[] types)
-        {
-            var s = new StructDef();
-            s.metadata.name = name;
-            for (int i = 0; i < types.Length; ++i)
+            var record = new Record("Tests", "sample_event")
             {
-                s.fields.Add(new FieldDef { id = (ushort)i, type = types[i] });
+                ResultCode = -7, ResultDetail = "Grüße, €", ResultValue = "ok", InitiatingUser = "alice",
+                InitiatingUserEndpoint = "ep", SampleRate = "1", InitiatingUiVersion = "2.0",
+                InitiatingUserEndpointType = "desktop", SampleTimestamp = long.MinValue,
+                ExceptionInfo = new ExceptionInfo { Type = "IOException", Message = "disk full", FullInfo = "at Main" },
+                InitiatingUserComposite = new User("alice") { Prefix = "p", UiVersion = "1", Endpoint = "e", EndpointType = "t", Email = "a@b.c" },
+            };
+            record.Context.Add("c");
+            record.Extension["key"] = "value";
+            record.ExtensionDouble["ratio"] = 0.5;
+            record.SamplingData["s"] = new List<long> { 1, -300 };
+            record.PIIExtensions = new Dictionary<string, PII>();
+            record.PIIExtensions["mail"] = new PII { Kind = PIIKind.EmailAddress, ScrubType = PIIScrubber.O365, RawContent = "a@b.c" };
+            return record;
+        }
+
+        static void AssertSame(Record expected, Record actual)
+        {
+            Assert.True(expected.MemberwiseCompare(actual));
+            Assert.Equal("Grüße, €", actual.ResultDetail);
+            Assert.Equal("disk full", actual.ExceptionInfo.Message);
+            Assert.Equal("a@b.c", actual.InitiatingUserComposite.Email);
+            Assert.Equal(PIIKind.EmailAddress, actual.PIIExtensions["mail"].Kind);
+            Assert.Equal(new long[] { 1, -300 }, actual.SamplingData["s"]);
+        }
+
+        [Theory]
+        [InlineData(Compact, 1, false)]
+        [InlineData(Compact, 2, false)]
+        [InlineData(Simple, 1, false)]
+        [InlineData(Simple, 2, false)]
+        [InlineData(Simple, 1, true)]
+        [InlineData(Simple, 2, true)]
+        [InlineData(Mafia, 1, false)]
+        public void RecordRoundTrips(ProtocolType protocol, ushort version, bool throughSchema)
+        {
+            var sample = Sample();
+            var stream = new MemStream();
+            sample.Write(ProtocolHelper.CreateWriter(protocol, stream, version));
+
+            stream.Position = 0;
+            var back = new Record();
+            var reader = ProtocolHelper.CreateReader(protocol, stream, version);
+            if (throughSchema)
+            {
+                back.Read(reader, Record.GetRuntimeSchema());
             }
-            return s;
-        }
+            else
+            {
+                back.Read(reader);
+            }
 
-        /// <summary>
-        /// The schema of SchemaDef itself (fields numbered from 0 in declaration order), which also
-        /// serves as the sample struct: nested structs, lists of structs, optional TypeDefs.
-        /// </summary>
-        static SchemaDef MetaSchema()
-        {
-            var schema = new SchemaDef { root = T(BondDataType.BT_STRUCT, 0) };
-            schema.structs.Add(S("SchemaDef", T(BondDataType.BT_LIST, element: T(BondDataType.BT_STRUCT, 1)), T(BondDataType.BT_STRUCT, 3)));
-            schema.structs.Add(S("StructDef", T(BondDataType.BT_STRUCT, 5), T(BondDataType.BT_LIST, element: T(BondDataType.BT_STRUCT, 2))));
-            schema.structs.Add(S("FieldDef", T(BondDataType.BT_INT32), T(BondDataType.BT_STRUCT, 5), T(BondDataType.BT_STRUCT, 3)));
-            schema.structs.Add(S("TypeDef", T(BondDataType.BT_INT32), T(BondDataType.BT_INT32),
-                T(BondDataType.BT_LIST, element: T(BondDataType.BT_STRUCT, 3)), T(BondDataType.BT_LIST, element: T(BondDataType.BT_STRUCT, 3))));
-            schema.structs.Add(S("Variant", T(BondDataType.BT_INT32), T(BondDataType.BT_INT64)));
-            schema.structs.Add(S("Metadata", T(BondDataType.BT_STRING), T(BondDataType.BT_STRING), T(BondDataType.BT_INT32), T(BondDataType.BT_STRUCT, 4)));
-            return schema;
-        }
-
-        static SchemaDef Sample()
-        {
-            var sample = MetaSchema();
-            var metadata = sample.structs[5].fields[0].metadata;
-            metadata.qualified_name = "Grüße, €";
-            metadata.default_value.int_value = long.MinValue;
-            metadata.default_value.nothing = true;
-            sample.structs[0].metadata.default_value.int_value = 300;
-            return sample;
-        }
-
-        /// <summary>
-        /// Compact v1 bytes, which hold every field, so equal bytes mean equal schemas.
-        /// </summary>
-        static byte[] Bytes(SchemaDef schema)
-        {
-            var stream = new MemoryStream();
-            schema.Write(new CompactBinaryProtocolWriter(stream));
-            return stream.ToArray();
+            Assert.Equal(stream.Length, stream.Position);
+            AssertSame(sample, back);
         }
 
         [Theory]
@@ -72,159 +84,92 @@ namespace Tests
         [InlineData(Simple, 1)]
         [InlineData(Simple, 2)]
         [InlineData(Mafia, 1)]
-        public void StructRoundTrips(ProtocolType protocol, ushort version)
+        public void MarshaledRecordUnmarshals(ProtocolType protocol, ushort version)
+        {
+            var sample = Sample();
+            var stream = new MemoryStream();
+            sample.Marshal(ProtocolHelper.CreateWriter(protocol, stream, version));
+            var bytes = stream.ToArray();
+            Assert.Equal(new[] { (byte)protocol, (byte)((int)protocol >> 8), (byte)version, (byte)0 }, bytes.Take(4));
+
+            var plain = new Record();
+            plain.Unmarshal(new MemoryStream(bytes));
+            var withSchema = new Record();
+            withSchema.Unmarshal(new MemoryStream(bytes), Record.GetRuntimeSchema());
+
+            AssertSame(sample, plain);
+            AssertSame(sample, withSchema);
+        }
+
+        [Theory]
+        [InlineData(Compact, 2)]
+        [InlineData(Simple, 2)]
+        public void ReaderSkipsAWholeRecord(ProtocolType protocol, ushort version)
         {
             var stream = new MemStream();
             Sample().Write(ProtocolHelper.CreateWriter(protocol, stream, version));
 
             stream.Position = 0;
-            var back = new SchemaDef();
-            back.Read(ProtocolHelper.CreateReader(protocol, stream, version));
+            var reader = ProtocolHelper.CreateReader(ProtocolHelper.CreateReader(protocol, stream, version), Record.GetRuntimeSchema());
+            reader.Skip(BondDataType.BT_STRUCT);
 
             Assert.Equal(stream.Length, stream.Position);
-            Assert.Equal("Grüße, €", back.structs[5].fields[0].metadata.qualified_name);
-            Assert.Equal(Bytes(Sample()), Bytes(back));
-        }
-
-        [Theory]
-        [InlineData(1)]
-        [InlineData(2)]
-        public void UntaggedStructReadsThroughItsSchema(ushort version)
-        {
-            var stream = new MemoryStream();
-            Sample().Write(new SimpleProtocolWriter(stream, version));
-
-            stream.Position = 0;
-            var back = new SchemaDef();
-            back.Read(ProtocolHelper.CreateReader(new SimpleProtocolReader(stream, version), MetaSchema()));
-
-            Assert.Equal(stream.Length, stream.Position);
-            Assert.Equal(Bytes(Sample()), Bytes(back));
-        }
-
-        [Theory]
-        [InlineData(Compact, 1)]
-        [InlineData(Compact, 2)]
-        [InlineData(Simple, 2)]
-        [InlineData(Mafia, 1)]
-        public void MarshaledStructUnmarshals(ProtocolType protocol, ushort version)
-        {
-            var stream = new MemoryStream();
-            Marshaler.Marshal(Sample(), ProtocolHelper.CreateWriter(protocol, stream, version));
-            var bytes = stream.ToArray();
-            Assert.Equal(new[] { (byte)protocol, (byte)((int)protocol >> 8), (byte)version, (byte)0 }, bytes.Take(4));
-
-            var plain = new SchemaDef();
-            Marshaler.Unmarshal(new MemoryStream(bytes), plain);
-            var withSchema = new SchemaDef();
-            Marshaler.Unmarshal(new MemoryStream(bytes), MetaSchema(), withSchema);
-
-            Assert.Equal(Bytes(Sample()), Bytes(plain));
-            Assert.Equal(Bytes(Sample()), Bytes(withSchema));
         }
 
         /// <summary>
-        /// struct { 1: string "hi"; 20: int32 -1; 300: int64 150; 2: list&lt;int32&gt; [1, 2];
-        /// 3: map&lt;string, double&gt; {"a": 0.5}; 4: struct { 1: int32 5 } }
+        /// Record { 7: int32 -1; 13: map&lt;string, string&gt; {"a": "b"}; 29: nullable&lt;ExceptionInfo&gt; { 1: string "E" } },
+        /// marshaled.
         /// </summary>
-        static void WriteSmallStruct(IProtocolWriter writer)
-        {
-            writer.WriteStructBegin(null, false, true);
-            writer.WriteFieldBegin(BondDataType.BT_STRING, 1, null);
-            writer.WriteString("hi");
-            writer.WriteFieldBegin(BondDataType.BT_INT32, 20, null);
-            writer.WriteInt32(-1);
-            writer.WriteFieldBegin(BondDataType.BT_INT64, 300, null);
-            writer.WriteInt64(150);
-            writer.WriteFieldBegin(BondDataType.BT_LIST, 2, null);
-            writer.WriteContainerBegin(2, BondDataType.BT_INT32);
-            writer.WriteInt32(1);
-            writer.WriteInt32(2);
-            writer.WriteFieldBegin(BondDataType.BT_MAP, 3, null);
-            writer.WriteContainerBegin(1, BondDataType.BT_STRING, BondDataType.BT_DOUBLE);
-            writer.WriteString("a");
-            writer.WriteDouble(0.5);
-            writer.WriteFieldBegin(BondDataType.BT_STRUCT, 4, null);
-            writer.WriteStructBegin(null, false, true);
-            writer.WriteFieldBegin(BondDataType.BT_INT32, 1, null);
-            writer.WriteInt32(5);
-            writer.WriteStructEnd(false);
-            writer.WriteStructEnd(false);
-        }
-
-        static void WriteTopLevel(IProtocolWriter writer, Action<IProtocolWriter> write)
-        {
-            var pass0 = writer.GetPass0Writer();
-            if (pass0 != null)
-            {
-                write(pass0);
-                write(writer);
-                writer.EndDoublePass();
-            }
-            else
-            {
-                write(writer);
-            }
-        }
-
         [Theory]
-        [InlineData(1, "29 02 68 69 D0 14 01 F1 2C 01 AC 02 4B 10 02 02 04 6D 09 08 01 01 61 00 00 00 00 00 00 E0 3F 8A 30 0A 00 00")]
-        [InlineData(2, "24 29 02 68 69 D0 14 01 F1 2C 01 AC 02 4B 70 02 04 6D 09 08 01 01 61 00 00 00 00 00 00 E0 3F 8A 03 30 0A 00 00")]
+        [InlineData(1, "43 42 01 00 D0 07 01 CD 0D 09 09 01 01 61 01 62 CB 1D 0A 01 29 01 45 00 00")]
+        [InlineData(2, "43 42 02 00 15 D0 07 01 CD 0D 09 09 01 01 61 01 62 CB 1D 4A 04 29 01 45 00 00")]
         public void CompactBytesFollowTheWireFormat(ushort version, string expected)
         {
+            var record = new Record { ResultCode = -1, Extension = { ["a"] = "b" }, ExceptionInfo = new ExceptionInfo { Type = "E" } };
             var stream = new MemoryStream();
-            WriteTopLevel(new CompactBinaryProtocolWriter(stream, version), WriteSmallStruct);
+            record.Marshal(new CompactBinaryProtocolWriter(stream, version));
+
             Assert.Equal(expected, BitConverter.ToString(stream.ToArray()).Replace('-', ' '));
-
-            stream.Position = 0;
-            new CompactBinaryProtocolReader(stream, version).Skip(BondDataType.BT_STRUCT);
-            Assert.Equal(stream.Length, stream.Position);
         }
 
         [Fact]
-        public void SchemaReaderWalksUntaggedContainersAndStructs()
+        public void CompactWriterWritesAtThePositionAndPassesStreamErrors()
         {
-            var schema = new SchemaDef { root = T(BondDataType.BT_STRUCT, 0) };
-            schema.structs.Add(S("Small", T(BondDataType.BT_STRING), T(BondDataType.BT_INT32), T(BondDataType.BT_INT64),
-                T(BondDataType.BT_LIST, element: T(BondDataType.BT_INT32)),
-                T(BondDataType.BT_MAP, element: T(BondDataType.BT_DOUBLE), key: T(BondDataType.BT_STRING)),
-                T(BondDataType.BT_STRUCT, 1)));
-            schema.structs.Add(S("Inner", T(BondDataType.BT_INT32)));
-
-            var stream = new MemoryStream();
-            WriteSmallStruct(new SimpleProtocolWriter(stream));
-            stream.Position = 0;
-            ProtocolHelper.CreateReader(new SimpleProtocolReader(stream), schema).Skip(BondDataType.BT_STRUCT);
-
-            Assert.Equal(stream.Length, stream.Position);
-        }
-
-        [Fact]
-        public void CompactWriterWritesAtThePositionUnflushedAndPassesStreamErrors()
-        {
+            var info = new ExceptionInfo { Type = "E" };
             var stream = new MemoryStream();
             stream.Position = 32;
-            Sample().Write(new CompactBinaryProtocolWriter(stream));
-            Assert.Equal(Bytes(Sample()), stream.ToArray().Skip(32));
+            info.Write(new CompactBinaryProtocolWriter(stream));
+            Assert.Equal(new byte[] { 0x29, 0x01, 0x45, 0x00 }, stream.ToArray().Skip(32));
 
-            Assert.Throws<NotSupportedException>(() => Sample().Write(new CompactBinaryProtocolWriter(new MemoryStream(new byte[8]))));
+            Assert.Throws<NotSupportedException>(() => info.Write(new CompactBinaryProtocolWriter(new MemoryStream(new byte[2]))));
+        }
+
+        [Fact]
+        public void MismatchedFieldTypeThrows()
+        {
+            // ExceptionInfo field 1 (Type, a string) as int32 1.
+            var payload = new MemoryStream(new byte[] { 0x30, 0x02, 0x00 });
+
+            Assert.Throws<ProtocolException>(() => new ExceptionInfo().Read(new CompactBinaryProtocolReader(payload)));
         }
 
         [Fact]
         public void ReaderCloneRereadsFromItsPosition()
         {
             var stream = new MemStream();
-            var writer = new CompactBinaryProtocolWriter(stream);
-            writer.WriteString("one");
-            writer.WriteString("two");
+            new ExceptionInfo { Type = "first" }.Write(new CompactBinaryProtocolWriter(stream));
+            new ExceptionInfo { Type = "second" }.Write(new CompactBinaryProtocolWriter(stream));
             stream.Position = 0;
 
             var reader = new CompactBinaryProtocolReader(stream);
-            reader.ReadString();
-            var clone = reader.Clone();
+            new ExceptionInfo().Read(reader);
+            var fromClone = new ExceptionInfo();
+            fromClone.Read(reader.Clone());
+            var fromReader = new ExceptionInfo();
+            fromReader.Read(reader);
 
-            Assert.Equal("two", clone.ReadString());
-            Assert.Equal("two", reader.ReadString());
+            Assert.Equal("second", fromClone.Type);
+            Assert.Equal("second", fromReader.Type);
         }
 
         [Fact]
@@ -277,15 +222,6 @@ namespace Tests
             Assert.Throws<BondException>(() => ProtocolHelper.CreateWriter(unknown, stream));
             Assert.Throws<ArgumentException>(() => ProtocolHelper.CreateReader(Mafia, stream, 2));
             Assert.Throws<ArgumentException>(() => ProtocolHelper.CreateWriter(Mafia, stream, 2));
-        }
-
-        [Fact]
-        public void MismatchedFieldTypeThrows()
-        {
-            // SchemaDef field 0 as a list of one string, where a list of structs is expected.
-            var payload = new MemoryStream(new byte[] { 0x0B, 0x09, 0x01, 0x00, 0x00 });
-
-            Assert.Throws<ProtocolException>(() => new SchemaDef().Read(new CompactBinaryProtocolReader(payload)));
         }
     }
 }
