@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
-using System.Threading;
 using Microsoft.Applications.Telemetry;
 using Microsoft.Applications.Telemetry.DataModels;
 using Microsoft.Applications.Telemetry.Events;
@@ -105,5 +102,52 @@ public class TelemetryManagerTests : CollectorTest
         }
 
         Assert.Equal("flushed", ReceivedRecords(1).Single().Extension["k"]);
+    }
+
+    [Fact]
+    public void ARecordSentWithItsOwnTokenCarriesItAndABadTokenIsRefused()
+    {
+        const string otherToken = "fedcba9876543210fedcba9876543210-01234567-89ab-cdef-0123-456789abcdef-0002";
+        using (var manager = new TelemetryManager(Settings()))
+        {
+            Assert.Throws<ArgumentException>(() => manager.SendRecordWithToken(NewRecord("k", "v"), "not-a-token"));
+            manager.SendRecordWithToken(NewRecord("k", "v"), otherToken);
+            manager.WaitUntilAllRecordsAreSent();
+        }
+
+        Collector.Received received;
+        Assert.True(Collector.Requests.TryTake(out received, TimeSpan.FromSeconds(5)));
+        Assert.Equal(otherToken, received.Headers["x-apikey"]);
+    }
+
+    [Fact]
+    public void RecordsBeyondTheMemoryLimitAreDropped()
+    {
+        var dropped = new List<PackageDroppedArgs>();
+        var settings = new TelemetryManagerSettings("Tests", new AuthenticationSettings("client-id", ClientKey), Url,
+            new Dictionary<string, string> { { "Host", "tests" } }, recordsKeptInMemoryLimit: 1,
+            maxBatchingWaitingThreshold: TimeSpan.FromMinutes(10), tenantToken: TenantToken);
+        using (var manager = new TelemetryManager(settings))
+        {
+            manager.GetTelemetryManagerEvents().PackageDropped += (s, e) => dropped.Add(e);
+            manager.SendRecords(new[] { NewRecord("k", "kept"), NewRecord("k", "dropped") });
+        }
+
+        Assert.Equal(PackageDroppedArgs.Reason.MemoryLimitAchieved, dropped.Single().DroppingReason);
+        Assert.Equal("dropped", dropped.Single().Records.Single().Extension["k"]);
+        Assert.Equal("kept", ReceivedRecords(1).Single().Extension["k"]);
+    }
+
+    [Fact]
+    public void SettingsRefuseValuesOutsideTheirRules()
+    {
+        var authentication = new AuthenticationSettings("client-id", ClientKey);
+        var identifiers = new Dictionary<string, string> { { "Host", "tests" } };
+        Assert.Throws<ArgumentException>(() => new TelemetryManagerSettings("Tests", authentication, Url, identifiers, tenantToken: "0123"));
+        Assert.Throws<ArgumentException>(() => new TelemetryManagerSettings("Tests!", authentication, Url, identifiers));
+        Assert.Throws<ArgumentOutOfRangeException>(() => new TelemetryManagerSettings("Tests", authentication, Url, identifiers, parallelSenderTasksNum: 11));
+        Assert.Throws<InvalidOperationException>(() => new TelemetryManagerSettings("Tests", authentication, Url, identifiers,
+            baseBackoffForSendingRetries: TimeSpan.FromSeconds(5), maxBackoffForSendingRetries: TimeSpan.FromSeconds(4)));
+        Assert.Throws<InvalidOperationException>(() => new LogConfiguration { MetricCadence = TimeSpan.FromSeconds(30) });
     }
 }
