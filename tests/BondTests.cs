@@ -78,6 +78,21 @@ namespace Tests
             AssertSame(sample, back);
         }
 
+        [Fact]
+        public void UntaggedRequestReadsThroughItsRuntimeSchema()
+        {
+            var request = new ClientToCollectorRequest { RequestRetryCount = 3 };
+            request.DataPackages.Add(new DataPackage("Tests", new[] { Sample() }) { Type = "t", Version = "v" });
+            var stream = new MemStream();
+            request.Write(ProtocolHelper.CreateWriter(Simple, stream, 2));
+
+            stream.Position = 0;
+            var back = new ClientToCollectorRequest();
+            back.Read(ProtocolHelper.CreateReader(Simple, stream, 2), ClientToCollectorRequest.GetRuntimeSchema());
+            Assert.Equal(3, back.RequestRetryCount);
+            AssertSame(request.DataPackages[0].Records[0], back.DataPackages.Single().Records.Single());
+        }
+
         [Theory]
         [InlineData(Compact, 1)]
         [InlineData(Compact, 2)]

@@ -327,7 +327,7 @@ namespace Microsoft.Applications.Telemetry.DataModels {
           fieldDef.metadata.default_value.int_value = 0L;
           fieldDef.type.id = Microsoft.Bond.BondDataType.BT_INT32;
           structDef.fields.Add(fieldDef);
-          return (ushort)(schema.structs.Count - 1);
+          return (ushort)schema.structs.IndexOf(structDef);
       }
   
   
