@@ -156,6 +156,7 @@ public class LogManagerTests : LogManagerTest
         Assert.Equal("before_teardown", ReceivedRecords(1).Single().EventType);
 
         logger.LogEvent(new EventProperties("after_teardown"));
+        LogManager.UploadNow();
         LogManager.GetLogger("0123456789abcdef0123456789abcdef-01234567-89ab-cdef-0123-456789abcdef-0002").LogEvent(new EventProperties("after_teardown"));
         Collector.Received late;
         Assert.False(Collector.Requests.TryTake(out late, TimeSpan.FromMilliseconds(500)));

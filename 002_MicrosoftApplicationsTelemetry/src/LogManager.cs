@@ -69,11 +69,15 @@ namespace Microsoft.Applications.Telemetry
 
         /// <summary>
         /// Blocks until every record logged so far has been sent, for at most the configured
-        /// WaitUntilNoRecordsTimeout.
+        /// WaitUntilNoRecordsTimeout. After FlushAndTearDown there is nothing left to send.
         /// </summary>
         public static void UploadNow()
         {
-            StaticTelemetryManager.GetInstanceForDependencyInjection().WaitUntilAllRecordsAreSentAsync().Wait();
+            ITelemetryManager manager = StaticTelemetryManager.GetInstanceForDependencyInjection();
+            if (manager != null)
+            {
+                manager.WaitUntilAllRecordsAreSentAsync().Wait();
+            }
         }
 
         /// <summary>
