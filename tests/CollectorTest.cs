@@ -40,7 +40,8 @@ public abstract class CollectorTest : IDisposable
     /// <summary>
     /// Short backoffs; batches wait long, so only a flush sends them.
     /// </summary>
-    internal TelemetryManagerSettings Settings(int maxRetries = 2, long? dataPackageSizeLimitBytes = null)
+    internal TelemetryManagerSettings Settings(int maxRetries = 2, long? dataPackageSizeLimitBytes = null,
+        int? recordsKeptInMemoryLimit = null, string performanceCountersCategoryName = null)
     {
         return new TelemetryManagerSettings("Tests", new AuthenticationSettings("client-id", ClientKey), Url,
             new Dictionary<string, string> { { "Host", "tests" } },
@@ -51,6 +52,9 @@ public abstract class CollectorTest : IDisposable
             dataPackageSizeLimitBytes: dataPackageSizeLimitBytes,
             collectorRequestSizeLimitBytes: dataPackageSizeLimitBytes * 2,
             waitUntilNoRecordsTimeout: TimeSpan.FromSeconds(30),
+            recordsKeptInMemoryLimit: recordsKeptInMemoryLimit,
+            performanceCountersEnabled: performanceCountersCategoryName != null,
+            performanceCountersCategoryName: performanceCountersCategoryName,
             tenantToken: TenantToken);
     }
 

@@ -1,8 +1,6 @@
 using System;
-using System.Collections.Generic;
 using System.Diagnostics;
 using Microsoft.Applications.Telemetry;
-using Microsoft.Applications.Telemetry.Settings;
 using Xunit;
 
 public class PerformanceCounterTests : CollectorTest
@@ -18,11 +16,7 @@ public class PerformanceCounterTests : CollectorTest
     {
         string category = "Tests_" + Guid.NewGuid().ToString("N");
         Assert.Throws<InvalidOperationException>(() => TelemetryManager.InstallPerformanceCounterCategory(category));
-        var settings = new TelemetryManagerSettings("Tests", new AuthenticationSettings("client-id", ClientKey), Url,
-            new Dictionary<string, string> { { "Host", "tests" } }, baseBackoffForSendingRetries: TimeSpan.FromMilliseconds(10),
-            waitUntilNoRecordsTimeout: TimeSpan.FromSeconds(20),
-            performanceCountersEnabled: true, performanceCountersCategoryName: category, tenantToken: TenantToken);
-        using (var manager = new TelemetryManager(settings))
+        using (var manager = new TelemetryManager(Settings(performanceCountersCategoryName: category)))
         {
             Assert.False(manager.Settings.PerformanceCountersEnabled);
             manager.SendRecord(NewRecord("a", "1"));

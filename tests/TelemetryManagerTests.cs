@@ -124,10 +124,7 @@ public class TelemetryManagerTests : CollectorTest
     public void RecordsBeyondTheMemoryLimitAreDropped()
     {
         var dropped = new List<PackageDroppedArgs>();
-        var settings = new TelemetryManagerSettings("Tests", new AuthenticationSettings("client-id", ClientKey), Url,
-            new Dictionary<string, string> { { "Host", "tests" } }, recordsKeptInMemoryLimit: 1,
-            maxBatchingWaitingThreshold: TimeSpan.FromMinutes(10), tenantToken: TenantToken);
-        using (var manager = new TelemetryManager(settings))
+        using (var manager = new TelemetryManager(Settings(recordsKeptInMemoryLimit: 1)))
         {
             manager.GetTelemetryManagerEvents().PackageDropped += (s, e) => dropped.Add(e);
             manager.SendRecords(new[] { NewRecord("k", "kept"), NewRecord("k", "dropped") });
