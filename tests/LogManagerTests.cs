@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
+using System.Threading;
 using Microsoft.Applications.Telemetry;
 using Microsoft.Applications.Telemetry.DataModels;
 using Microsoft.Applications.Telemetry.Metrics;
@@ -57,10 +58,12 @@ public class LogManagerTests : LogManagerTest
     }
 
     [Fact]
-    public void AnInvalidEventNameIsRefused()
+    public void AnInvalidEventNameOrTenantTokenIsRefused()
     {
         Initialize();
         Assert.Throws<ArgumentException>(() => LogManager.GetLogger().LogEvent(new EventProperties("a")));
+        Assert.Throws<ArgumentException>(() => LogManager.GetLogger("not-a-token"));
+        Assert.NotNull(LogManager.GetLogger(TenantToken));
     }
 
     [Fact]
@@ -93,6 +96,23 @@ public class LogManagerTests : LogManagerTest
         Assert.Equal("load_data", record.Extension["AggregatedMetric.Name"]);
         Assert.Equal("3", record.Extension["AggregatedMetric.Count"]);
         Assert.Equal("1", record.Extension["FailedCount"]);
+    }
+
+    [Fact]
+    public void OverlappingOperationsOfOneNameEachTimeTheirOwnSpan()
+    {
+        Initialize(TimeSpan.FromMinutes(1));
+        var outer = new Operation("load_data", enableMetrics: true);
+        var inner = new Operation("load_data", enableMetrics: true);
+        outer.Begin();
+        Thread.Sleep(200);
+        inner.Begin();
+        inner.End();
+        outer.End();
+
+        Assert.Same(outer.OperationMetric, inner.OperationMetric);
+        Assert.True(outer.OperationMetric.MaxDuration >= 200, "max " + outer.OperationMetric.MaxDuration);
+        Assert.True(outer.OperationMetric.MinDuration < 200, "min " + outer.OperationMetric.MinDuration);
     }
 
     [Fact]
@@ -140,6 +160,24 @@ public class LogManagerTests : LogManagerTest
         Assert.Equal("12", record.Extension["AggregatedMetric.Aggregates.Sum"]);
         record = ReceivedRecord(r => r.Extension.Contains(new KeyValuePair<string, string>("AggregatedMetric.Name", "Configured_Requests")), "Configured_Requests");
         Assert.Equal("1", record.Extension["AggregatedMetric.Count"]);
+    }
+
+    [Fact]
+    public void StoppingAnAggregatorEmitsItsLastInterval()
+    {
+        Initialize();
+        var builder = new MetricsAggregatorBuilder(TimeSpan.FromHours(1), MetricOptions.Default());
+        builder.AddAggregatedMetricEmitter((allMetrics, optionsDb) => new AriaAggregatedMetricEmitter(), 1);
+        builder.RegisterEnumBasedMetrics<TestMetrics>("Last");
+        var aggregator = builder.Build<TestMetrics>();
+        builder.Start();
+        aggregator.PushMetric(TestMetrics.Requests, 3);
+        builder.Stop();
+        LogManager.UploadNow();
+
+        Record record = ReceivedRecord("aggregatedmetric");
+        Assert.Equal("Last_Requests", record.Extension["AggregatedMetric.Name"]);
+        Assert.Equal("3", record.Extension["AggregatedMetric.Aggregates.Sum"]);
     }
 
     [Fact]

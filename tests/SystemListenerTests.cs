@@ -2,7 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Threading;
 using System.Threading.Tasks;
+using Microsoft.Applications.Telemetry;
 using Microsoft.Applications.Telemetry.Models;
 using Xunit;
 using Record = Microsoft.Applications.Telemetry.DataModels.Record;
@@ -53,22 +55,26 @@ public class SystemListenerTests : LogManagerTest
             EventLog.CreateEventSource("TestsSource", "TestsLog");
             // Entries are logged from the watcher's thread, so short batching sends them.
             Initialize(TimeSpan.FromMinutes(1));
-            using (var listener = new SystemListener())
-            {
-                listener.MonitorEventLog("MissingSource");
-                listener.MonitorEventLog("TestsSource");
-                EventLog.WriteEntry("TestsSource", "just information", EventLogEntryType.Information, 7);
-                EventLog.WriteEntry("TestsSource", "disk on fire", EventLogEntryType.Error, 42);
+            var listener = new SystemListener();
+            listener.MonitorEventLog("MissingSource");
+            listener.MonitorEventLog("TestsSource");
+            EventLog.WriteEntry("TestsSource", "just information", EventLogEntryType.Information, 7);
+            EventLog.WriteEntry("TestsSource", "disk on fire", EventLogEntryType.Error, 42);
 
-                Record setup = ReceivedRecord("failure");
-                Assert.Equal("Event log monitoring setup failure", setup.Extension["Failure.Signature"]);
-                Assert.Contains("(MissingSource)", setup.Extension["Failure.Detail"]);
-                Record entry = ReceivedRecord("failure");
-                Assert.Equal("Error_TestsSource_42", entry.Extension["Failure.Signature"]);
-                Assert.Equal("disk on fire", entry.Extension["Failure.Detail"]);
-                Assert.Equal("Event Log Errors", entry.Extension["Failure.Category"]);
-                Assert.Equal("TestsSource", entry.Extension["Source"]);
-            }
+            Record setup = ReceivedRecord("failure");
+            Assert.Equal("Event log monitoring setup failure", setup.Extension["Failure.Signature"]);
+            Assert.Contains("(MissingSource)", setup.Extension["Failure.Detail"]);
+            Record entry = ReceivedRecord("failure");
+            Assert.Equal("Error_TestsSource_42", entry.Extension["Failure.Signature"]);
+            Assert.Equal("disk on fire", entry.Extension["Failure.Detail"]);
+            Assert.Equal("Event Log Errors", entry.Extension["Failure.Category"]);
+            Assert.Equal("TestsSource", entry.Extension["Source"]);
+
+            // Once the manager is disposed, logging an entry throws; the listener still disposes.
+            StaticTelemetryManager.FlushAndDispose(BehaviorAfterDispose.ThrowExceptionsAfterDispose);
+            EventLog.WriteEntry("TestsSource", "after dispose", EventLogEntryType.Error, 43);
+            Thread.Sleep(1000);
+            Assert.True(Task.Run(() => listener.Dispose()).Wait(5000), "the listener did not dispose");
         }
         finally
         {

@@ -4,6 +4,7 @@ using System.Linq;
 using Microsoft.Applications.Telemetry;
 using Microsoft.Applications.Telemetry.DataModels;
 using Microsoft.Applications.Telemetry.Events;
+using Microsoft.Applications.Telemetry.External;
 using Microsoft.Applications.Telemetry.Settings;
 using Stubs;
 using Xunit;
@@ -102,6 +103,22 @@ public class TelemetryManagerTests : CollectorTest
         }
 
         Assert.Equal("flushed", ReceivedRecords(1).Single().Extension["k"]);
+    }
+
+    [Fact]
+    public void RecordsParkedByARunningFlushGoOnWhenInputStops()
+    {
+        var toBatcher = new SynchronizedWaitingQueue<RecordWithMetadata>(int.MaxValue, 10);
+        var inbound = new InboundQueueManager(toBatcher, new TokenPool(10));
+        inbound.RedirectTrafficToNewSecondaryQueueAndWaitUntilItBecomesFirstAsync().Wait();
+        var next = inbound.RedirectTrafficToNewSecondaryQueueAndWaitUntilItBecomesFirstAsync();
+        inbound.AddRecordsToProperQueueIfEnoughTokens(new List<RecordWithMetadata> { new RecordWithMetadata(NewRecord("k", "parked")) });
+
+        inbound.StopAcceptingRecords();
+        inbound.GetRidOfFirstSecondaryQueue();
+
+        Assert.True(next.Wait(5000), "the next flush was not released");
+        Assert.Equal("parked", toBatcher.DequeueSafe(10).Single().Record.Extension["k"]);
     }
 
     [Fact]

@@ -43,7 +43,7 @@ namespace Microsoft.Applications.Telemetry
                 item = this.Creator();
                 // Total counts every item ever created since the last Reset. It never goes down
                 // when returns are dropped.
-                this.total++;
+                Interlocked.Increment(ref this.total);
             }
 
             // The recorder is called on every take with the current totals.

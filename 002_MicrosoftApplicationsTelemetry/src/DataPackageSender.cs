@@ -41,7 +41,7 @@ namespace Microsoft.Applications.Telemetry
             _counters = counters.IsNotNull(nameof(counters));
             _settings = settings.IsNotNull(nameof(settings));
             _retryPolicyFactory = retryPolicyFactory.IsNotNull(nameof(retryPolicyFactory));
-            _events = telemetryManagerEvents.IsNotNull(nameof(settings));
+            _events = telemetryManagerEvents.IsNotNull(nameof(telemetryManagerEvents));
             _userAgentName = $"{LibraryInfo.LibraryName}, version: {LibraryInfo.LibraryVersion}, [{settings.Source}]";
             // One HttpClient per sender is shared by concurrent sends, so only values common to
             // every request go in its default headers; the tenant token goes on each request's

@@ -68,8 +68,11 @@ namespace Microsoft.Applications.Telemetry
             }
            
             await newRecordsQueueSemaphore.WaitAsync();
-            var areBothQueuesTheSame = ReferenceEquals(newRecordsQueue, _secondaryQueues.Peek().Item1);
-            Preconditions.IsTrue(areBothQueuesTheSame, "Inconsistency found! newQueue is not the first one!");
+            lock (_queueLock)
+            {
+                var areBothQueuesTheSame = ReferenceEquals(newRecordsQueue, _secondaryQueues.Peek().Item1);
+                Preconditions.IsTrue(areBothQueuesTheSame, "Inconsistency found! newQueue is not the first one!");
+            }
         }
 
         /// <summary>
@@ -83,8 +86,12 @@ namespace Microsoft.Applications.Telemetry
             {
                 recordsToReenqueue = _secondaryQueues.Dequeue().Item1;
                 // EnqueueSafe may block here while _queueLock is held if the batcher queue is
-                // full. Every other caller of this class waits meanwhile.
-                _toBatcherQueue.EnqueueSafe(recordsToReenqueue);
+                // full. Every other caller of this class waits meanwhile. After
+                // StopAcceptingRecords the queue is empty, as its records already went on.
+                if (recordsToReenqueue.Count > 0)
+                {
+                    _toBatcherQueue.EnqueueSafe(recordsToReenqueue);
+                }
 
                 if (_secondaryQueues.Count > 0)
                 {
@@ -127,6 +134,14 @@ namespace Microsoft.Applications.Telemetry
         {
             lock (_queueLock)
             {
+                // Records parked by running flushes go on to the batcher queue, in order, while it
+                // still takes them; no record is added to a secondary queue afterwards.
+                foreach (var secondaryQueue in _secondaryQueues)
+                {
+                    _toBatcherQueue.EnqueueSafe(secondaryQueue.Item1);
+                    secondaryQueue.Item1.Clear();
+                }
+
                 _toBatcherQueue.MarkAllProducersAreCompleted();
             }
         }

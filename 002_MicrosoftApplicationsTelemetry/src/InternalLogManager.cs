@@ -74,46 +74,53 @@ namespace Microsoft.Applications.Telemetry
             // Holding the read lock means Initialize cannot swap settings while a logger is being
             // built. Initialize pushes new settings into loggers that already exist.
             SettingsLock.EnterReadLock();
-            bool isDefaultToken = false;
-            if (string.IsNullOrEmpty(source))
+            try
             {
-                // Before Initialize, settings are null and the source is empty.
-                sourceForLogger = _settings == null ? string.Empty : _settings.Source;
-            }
-            else
-            {
-                sourceForLogger = source;
-            }
-            if (string.IsNullOrEmpty(tenantToken))
-            {
-                isDefaultToken = true;
-            }
-            else
-            {
-                // Tokens that differ only in case share one logger.
-                tenantToken = tenantToken.ToLower(); //Support case insensitive tenant tokens
-            }
-            // The key joins the lowered token with the raw source argument, not the resolved
-            // source. A null or empty token together with a null or empty source gives the empty
-            // key. GetOrAdd may run the factory more than once under contention, but only one
-            // logger is stored.
-            var logger = _loggerDictionary.GetOrAdd((tenantToken ?? string.Empty) + (source ?? string.Empty), t =>
-            {
-                var internalLogger = new InternalLogger(
-                    recordSink,
-                    _settings,
-                    sourceForLogger,
-                    isDefaultToken ? null : Preconditions.IsValidToken(tenantToken, "The tenant token ({0}) is invalid.", tenantToken));
-                if (_disposed)
+                bool isDefaultToken = false;
+                if (string.IsNullOrEmpty(source))
                 {
-                    // When manager has been flushed and torn down, we want to make sure that any
-                    // newly created loggers can't log anything.
-                    internalLogger.LoggingEnabled = false;
+                    // Before Initialize, settings are null and the source is empty.
+                    sourceForLogger = _settings == null ? string.Empty : _settings.Source;
                 }
-                return internalLogger;
-            });
-            SettingsLock.ExitReadLock();
-            return logger;
+                else
+                {
+                    sourceForLogger = source;
+                }
+                if (string.IsNullOrEmpty(tenantToken))
+                {
+                    isDefaultToken = true;
+                }
+                else
+                {
+                    // Tokens that differ only in case share one logger.
+                    tenantToken = tenantToken.ToLower(); //Support case insensitive tenant tokens
+                }
+                // The key joins the lowered token with the raw source argument, not the resolved
+                // source. A null or empty token together with a null or empty source gives the empty
+                // key. GetOrAdd may run the factory more than once under contention, but only one
+                // logger is stored.
+                var logger = _loggerDictionary.GetOrAdd((tenantToken ?? string.Empty) + (source ?? string.Empty), t =>
+                {
+                    var internalLogger = new InternalLogger(
+                        recordSink,
+                        _settings,
+                        sourceForLogger,
+                        isDefaultToken ? null : Preconditions.IsValidToken(tenantToken, "The tenant token ({0}) is invalid.", tenantToken));
+                    if (_disposed)
+                    {
+                        // When manager has been flushed and torn down, we want to make sure that any
+                        // newly created loggers can't log anything.
+                        internalLogger.LoggingEnabled = false;
+                    }
+                    return internalLogger;
+                });
+                return logger;
+            }
+            finally
+            {
+                // Released even when the token check in the factory throws.
+                SettingsLock.ExitReadLock();
+            }
         }
 
         public static void ConfigureMetricsAggregators(TimeSpan aggregationInterval, int mergeFactor = 1, MetricOptions defaultMetricOptions = null)

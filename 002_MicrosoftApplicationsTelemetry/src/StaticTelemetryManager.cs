@@ -98,8 +98,9 @@ namespace Microsoft.Applications.Telemetry
                     InternalLogManager.Initialize(_settings);
                     InitializeInternalKPIs(type);
 
-                    // Added on each successful Initialize. At process exit the handler disposes
-                    // with exceptions silenced.
+                    // Subscribed once however often Initialize runs. At process exit the handler
+                    // disposes with exceptions silenced.
+                    AppDomain.CurrentDomain.ProcessExit -= FlushAndDisposeProcessExitHandler;
                     AppDomain.CurrentDomain.ProcessExit += FlushAndDisposeProcessExitHandler;
                 }
                 finally

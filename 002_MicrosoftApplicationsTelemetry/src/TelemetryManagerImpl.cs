@@ -166,13 +166,17 @@ namespace Microsoft.Applications.Telemetry
         public void SendRecordsWithToken(IEnumerable<Record> records, String tenantToken)
         {
             // Tokens from the built-in set skip validation. Any other token is validated once and
-            // then cached. The token is checked before records is null-checked, so a bad token
-            // throws even when records is null.
-            if (!Constants.TenantTokens.ASTTenantTokensSet.Contains(tenantToken)
-                && !_validTokenCollection.Contains(tenantToken))
+            // then cached; the cache is shared by all sending threads, hence the lock. The token
+            // is checked before records is null-checked, so a bad token throws even when records
+            // is null.
+            lock (_validTokenCollection)
             {
-                Preconditions.IsValidToken(tenantToken, "The tenant token ({0}) is invalid.", tenantToken);
-                _validTokenCollection.Add(tenantToken);
+                if (!Constants.TenantTokens.ASTTenantTokensSet.Contains(tenantToken)
+                    && !_validTokenCollection.Contains(tenantToken))
+                {
+                    Preconditions.IsValidToken(tenantToken, "The tenant token ({0}) is invalid.", tenantToken);
+                    _validTokenCollection.Add(tenantToken);
+                }
             }
             Preconditions.IsNotNull(records, "Records parameter must not be null.");
             _counters.TelemetryManagerCounters.RecordSendStart();

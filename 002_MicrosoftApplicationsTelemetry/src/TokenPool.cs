@@ -20,25 +20,26 @@ namespace Microsoft.Applications.Telemetry
         //rest of tokens that has not been returned is reserved for you to return back later
         public int TryGetTokens(int number)
         {
-            int comparand, newVal;
+            int comparand, newVal, granted;
             do
             {
                 // Re-read on every pass, because another thread may have changed _inUse before the
-                // CompareExchange.
+                // CompareExchange; each pass starts again from the full request.
                 comparand = Volatile.Read(ref _inUse);
-                newVal = comparand + number;
+                granted = number;
+                newVal = comparand + granted;
                 if (newVal > this._limit)
                 {
                     newVal = this._limit;
-                    number = this._limit - comparand;
-                    if (number == 0)
+                    granted = this._limit - comparand;
+                    if (granted == 0)
                     {
-                        return number;
+                        return granted;
                     }
                 }
             } while (Interlocked.CompareExchange(ref _inUse, newVal, comparand) != comparand);
 
-            return number;
+            return granted;
         }
 
         //No sanity checks, you can shoot yourself in your foot just fine:

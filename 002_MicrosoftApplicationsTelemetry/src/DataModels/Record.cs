@@ -124,7 +124,7 @@ namespace Microsoft.Applications.Telemetry.DataModels {
 			int? firstIndex = null;
 			for(int index = 0; index < eventType.Length; ++index)
 			{
-				if (Char.IsLetterOrDigit(eventType[index]))
+				if (eventType[index] < 128 && Char.IsLetterOrDigit(eventType[index]))
 				{
 					firstIndex = index;
 					break;
@@ -134,7 +134,7 @@ namespace Microsoft.Applications.Telemetry.DataModels {
 			int? lastIndex = null;
 			for(int index = eventType.Length - 1; index >= 0; --index)
 			{
-				if (Char.IsLetterOrDigit(eventType[index]))
+				if (eventType[index] < 128 && Char.IsLetterOrDigit(eventType[index]))
 				{
 					lastIndex = index;
 					break;
@@ -151,13 +151,13 @@ namespace Microsoft.Applications.Telemetry.DataModels {
 
 			for(int index = 0; index < seq.Length; ++index)
 			{
-				if (!Char.IsLetterOrDigit(seq[index])) {
+				if (seq[index] >= 128 || !Char.IsLetterOrDigit(seq[index])) {
 					seq[index] = EscapeCharacter;
 				}
 			}
 			
-			
-			return new string(seq);
+			// The cut may end on an escaped character, which the name rule does not allow last.
+			return new string(seq).TrimEnd(EscapeCharacter);
 		}
 
 		/// <summary>

@@ -39,8 +39,8 @@ namespace Microsoft.Applications.Telemetry.Diagnostics
         private bool _created;
 
         /// <summary>
-        /// The admin check and the enabled decision are both made once, here. CountersEnabled has a
-        /// private setter and is assigned only in this constructor.
+        /// The admin check and the enabled decision are both made here. CountersEnabled has a
+        /// private setter; only InstallExistingCounters turns it off again.
         /// </summary>
         public PerformanceCountersRegistrationTools(string categoryName, bool countersEnabled)
         {
@@ -304,6 +304,9 @@ namespace Microsoft.Applications.Telemetry.Diagnostics
             if (missingCounter.Any())
             {
                 Trace.TraceWarning("Not enough permissions available to create the following performance counters (Please reinstall the performance counter and the category again): {0}. Note that this only shows the first {1} counters", sb.ToString(), MaximumPerformanceCounterMissingLogs);
+                // A missing counter cannot be opened, so the counters stay off and every writer
+                // does nothing.
+                CountersEnabled = false;
             }
 
             this.NotifyCreateCounters();

@@ -80,7 +80,7 @@ namespace Microsoft.Applications.Telemetry.Metrics
                 // "Cpu_". "a_b" with "c" and "a" with "b_c" both give "a_b_c".
                 if (!currentLoggerDictionary.TryAdd(metric.CounterName + "_" + metric.InstanceName, (SampledMetric)Convert.ChangeType(metric, typeof(SampledMetric))))
                 {
-                    throw new ArgumentException("SampledMetric ({0}) with this name and instance is already registered with this logger.", metric.CounterName + "_" + metric.InstanceName);
+                    throw new ArgumentException(string.Format("SampledMetric ({0}) with this name and instance is already registered with this logger.", metric.CounterName + "_" + metric.InstanceName));
                 }
             }
             else
@@ -88,7 +88,7 @@ namespace Microsoft.Applications.Telemetry.Metrics
                 var currentLoggerDictionary = AllAggregatedMetrics.GetOrAdd(logger, t => new ConcurrentDictionary<string, AggregatedMetric>());
                 if (!currentLoggerDictionary.TryAdd(metric.CounterName + "_" + metric.InstanceName, (AggregatedMetric)Convert.ChangeType(metric, typeof(AggregatedMetric))))
                 {
-                    throw new ArgumentException("AggregatedMetric ({0}) with this name and instance is already registered with this logger.", metric.CounterName + "_" + metric.InstanceName);
+                    throw new ArgumentException(string.Format("AggregatedMetric ({0}) with this name and instance is already registered with this logger.", metric.CounterName + "_" + metric.InstanceName));
                 }
             }
         }
@@ -178,7 +178,8 @@ namespace Microsoft.Applications.Telemetry.Metrics
 
         internal static void SnapshotAggregatedMetrics()
         {
-            var durationInNanosec = _durationTimer.ElapsedTicks / 10;
+            // A TimeSpan tick is 100 ns, so a tenth of the ticks gives microseconds.
+            var durationInMicrosec = _durationTimer.Elapsed.Ticks / 10;
 
             foreach (var loggerAggregatedMetrics in AllAggregatedMetrics)
             {
@@ -195,7 +196,7 @@ namespace Microsoft.Applications.Telemetry.Metrics
                     aggregates.Add(AggregateType.Average, aggregatedMetric.Average);
                     // Values are read into the data record before Reset, so the record holds this
                     // window's figures.
-                    var aggregatedMetricData = new AggregatedMetricData(aggregatedMetric.CounterName, durationInNanosec, aggregatedMetric.SampleCount)
+                    var aggregatedMetricData = new AggregatedMetricData(aggregatedMetric.CounterName, durationInMicrosec, aggregatedMetric.SampleCount)
                     { InstanceName = aggregatedMetric.InstanceName, Aggregates = aggregates };
 
                     // Reset at finish so that we collect while we send.
@@ -211,7 +212,7 @@ namespace Microsoft.Applications.Telemetry.Metrics
         {
             // This reads the same running stopwatch as SnapshotAggregatedMetrics. Only
             // SnapshotMetrics restarts it.
-            var durationInNanosec = _durationTimer.ElapsedTicks / 10;
+            var durationInMicrosec = _durationTimer.Elapsed.Ticks / 10;
 
             foreach (var loggerOperations in AllOperationMetrics)
             {
@@ -230,7 +231,7 @@ namespace Microsoft.Applications.Telemetry.Metrics
                     // The sum is rebuilt from average times count, for example 12.5 × 4 = 50.
                     aggregates.Add(AggregateType.Sum, operation.AverageDuration * operation.TotalCount);
                     aggregates.Add(AggregateType.Average, operation.AverageDuration);
-                    var aggregatedMetricData = new AggregatedMetricData(operation.CounterName, durationInNanosec, operation.TotalCount)
+                    var aggregatedMetricData = new AggregatedMetricData(operation.CounterName, durationInMicrosec, operation.TotalCount)
                     { Aggregates = aggregates, InstanceName = operation.InstanceName, ObjectClass = operation.ObjectClass, ObjectId = operation.ObjectId };
 
                     // When the operation has properties, that same instance is modified on every

@@ -13,18 +13,17 @@ namespace Microsoft.Applications.Telemetry.Metrics
     {
         private long _failureCount;
         private readonly Stats _statistics;
-        private readonly Stopwatch _metricStopwatch;
 
         internal EventProperties Properties { get; private set; }
         internal string ObjectClass { get; private set; }
         internal string ObjectId { get; private set; }
 
-        private void RecordTime()
+        private void RecordTime(Stopwatch metricStopwatch)
         {
-            _metricStopwatch.Stop();
+            metricStopwatch.Stop();
             // The stopwatch is stopped before it is read, so the sample covers only Begin to End.
             // ElapsedMilliseconds is whole milliseconds, so a 0.7 ms run is pushed as 0.
-            _statistics.Push(_metricStopwatch.ElapsedMilliseconds);
+            _statistics.Push(metricStopwatch.ElapsedMilliseconds);
         }
 
         internal OperationMetric(string operationName, string instanceName = null, string objectClass = null, string objectId = null, EventProperties properties = null)
@@ -32,22 +31,25 @@ namespace Microsoft.Applications.Telemetry.Metrics
         {
             _statistics = new Stats();
             _failureCount = 0;
-            _metricStopwatch = new Stopwatch();
             ObjectClass = objectClass;
             ObjectId = objectId;
             Properties = properties;            
         }
 
-        public void Begin()
+        /// <summary>
+        /// Every Operation sharing this metric times itself with its own stopwatch, so overlapping
+        /// operations of one name do not restart each other's timing.
+        /// </summary>
+        public void Begin(Stopwatch metricStopwatch)
         {
             // Restart zeroes the stopwatch before starting it, so each Begin measures from scratch
             // instead of adding to the previous run.
-            _metricStopwatch.Restart();
+            metricStopwatch.Restart();
         }
 
-        public void End(ResultType result = ResultType.Success)
+        public void End(Stopwatch metricStopwatch, ResultType result = ResultType.Success)
         {
-            RecordTime();
+            RecordTime(metricStopwatch);
             // Every End pushes a duration sample whatever the result. Only non-success results
             // also raise the failure count.
             if(result != ResultType.Success)
@@ -65,7 +67,6 @@ namespace Microsoft.Applications.Telemetry.Metrics
         
         internal void Reset()
         {
-            _metricStopwatch.Reset();
             _statistics.Reset();
             // The failure count is cleared with Interlocked, matching how End increments it.
             Interlocked.Exchange(ref _failureCount, 0);

@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using Microsoft.Applications.Telemetry.DataModels;
 using Microsoft.Applications.Telemetry.Metrics;
 
@@ -14,6 +15,7 @@ namespace Microsoft.Applications.Telemetry.Models
         private readonly EventProperties _eventProperties;
         private long _startTime;       
         private long _endTime;
+        private readonly Stopwatch _metricStopwatch = new Stopwatch();
         private bool _enableMetrics;
         private bool _disposed;
         private ILogger _logger;
@@ -100,7 +102,7 @@ namespace Microsoft.Applications.Telemetry.Models
 
             if (_enableMetrics)
             {
-                OperationMetric.Begin();
+                OperationMetric.Begin(_metricStopwatch);
             }
             else
             {
@@ -127,13 +129,13 @@ namespace Microsoft.Applications.Telemetry.Models
             _endTime = DateTime.UtcNow.ToEpochMillis();
             if (_enableMetrics)
             {
-                OperationMetric.End(result);
+                OperationMetric.End(_metricStopwatch, result);
             }
             else
             {
                 // The absolute difference keeps the duration non-negative. For example, start
-                // 1,000 and end 1,250 give 250 ms.
-                _operationData.Duration = Math.Abs(_startTime - _endTime);
+                // 1,000 and end 1,250 give 250 ms. Without Begin there is no start, and 0 ms.
+                _operationData.Duration = _startTime == 0 ? 0 : Math.Abs(_startTime - _endTime);
                 _operationData.Result = result;
                 _logger.LogOperation(_operationData, _eventProperties);
 

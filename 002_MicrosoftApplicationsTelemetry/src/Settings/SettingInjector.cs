@@ -200,7 +200,7 @@ namespace Microsoft.Applications.Telemetry.Settings
         /// </summary>
         private object[] ConvertFields(FieldInfo fieldInfo, string[] stringArgs)
         {
-            object[] arguments = new object[stringArgs.Length];
+            object[] arguments = new object[1];
             if (fieldInfo.FieldType == typeof(string))
             {
                 arguments[0] = stringArgs[0];

@@ -82,8 +82,8 @@ namespace Microsoft.Applications.Telemetry.Metrics.Core
                             mergeFactorBeforeEmitting,
                             aggregatedMetricEmitterFactoryFunc(allMetrics, optionsDb));
 
-            // There is no build-phase check here, and factories added after the first Build are
-            // never invoked.
+            // The emitters are built at the first Build, so factories added later are refused.
+            Preconditions.IsTrue(!_buildPhaseStarted, "Adding an emitter is not possible after the first call to Build.");
             _aggregatedMetricEmitterFactoryFuncList.Add(wrappedEmitterFactoryFunc);
         }
 

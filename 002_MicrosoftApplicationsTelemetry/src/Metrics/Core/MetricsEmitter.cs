@@ -75,11 +75,15 @@ namespace Microsoft.Applications.Telemetry.Metrics.Core
             Preconditions.IsTrue(!_isStopped, "Stop() called twice?");
 
 
-            // The flag is set before the timer is disabled, so callbacks already queued return
-            // early. Change does not wait for a callback that is already running, so one emit may
-            // still finish after Stop.
+            // The flag is set before the timer is disposed, so callbacks already queued return
+            // early. The last, partial interval is then emitted under the emit lock, after any
+            // emit that is already running.
             _isStopped = true; // ordering important
-            _timer.Change(Timeout.Infinite, Timeout.Infinite);
+            _timer.Dispose();
+            lock (_emitTimeoutLock)
+            {
+                CallListenerExceptionSafe();
+            }
         }
 
         private void EmitTimeout(object unused)

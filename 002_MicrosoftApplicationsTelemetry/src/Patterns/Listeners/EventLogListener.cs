@@ -175,20 +175,26 @@ namespace Microsoft.Applications.Telemetry.Patterns.Listeners
             // Several handlers may hold the read lock at once, but none can run concurrently with
             // FlushAndDispose.
             this._eventLogListenerLock.EnterReadLock();
-
-            EventLogEntry lastEntry = entryLog.Entry;
-
-            // This is checked after the lock is taken, so an entry that races with disposal is
-            // dropped rather than logged.
-            if (!this._disposingStarted)
+            try
             {
-                if (this.EventLogEntryTypes.Contains(lastEntry.EntryType))
+                EventLogEntry lastEntry = entryLog.Entry;
+
+                // This is checked after the lock is taken, so an entry that races with disposal is
+                // dropped rather than logged.
+                if (!this._disposingStarted)
                 {
-                    this.CreateFailureEventForEventLogEntry(lastEntry);
+                    if (this.EventLogEntryTypes.Contains(lastEntry.EntryType))
+                    {
+                        this.CreateFailureEventForEventLogEntry(lastEntry);
+                    }
                 }
             }
-
-            this._eventLogListenerLock.ExitReadLock();
+            finally
+            {
+                // Released even when logging the entry throws, so FlushAndDispose can still
+                // take the write lock.
+                this._eventLogListenerLock.ExitReadLock();
+            }
         }
 
         #endregion

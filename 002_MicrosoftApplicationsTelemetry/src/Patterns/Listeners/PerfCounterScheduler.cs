@@ -196,10 +196,19 @@ namespace Microsoft.Applications.Telemetry.Patterns.Listeners
         /// </summary>
         internal void Reset()
         {
-            ScheduledCounters.Clear();
-            scheduledRecordTimer.Stop();
-            useCadenceBounds = true;
-            Cadence = fastestAllowedCadence;
+            // Under the tick's lock, so no tick is enumerating the counters while they go.
+            lock (callbackLock)
+            {
+                foreach (var counter in ScheduledCounters.Values)
+                {
+                    counter.Dispose();
+                }
+
+                ScheduledCounters.Clear();
+                scheduledRecordTimer.Stop();
+                useCadenceBounds = true;
+                Cadence = fastestAllowedCadence;
+            }
         }
 
         internal bool CounterIsScheduled(string perfCounter)
