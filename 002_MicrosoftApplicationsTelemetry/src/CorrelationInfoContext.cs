@@ -34,9 +34,9 @@ namespace Microsoft.Applications.Telemetry
                 {
                     // Stack exposes only its top element. Popping, peeking and pushing back reads
                     // the second entry and leaves the stack unchanged.
-                    object operationId1 = Trace.CorrelationManager.LogicalOperationStack.Pop();
+                    object operationId = Trace.CorrelationManager.LogicalOperationStack.Pop();
                     object parentId = Trace.CorrelationManager.LogicalOperationStack.Peek();
-                    Trace.CorrelationManager.LogicalOperationStack.Push(operationId1);
+                    Trace.CorrelationManager.LogicalOperationStack.Push(operationId);
                     return parentId.ToString();
                 }
 

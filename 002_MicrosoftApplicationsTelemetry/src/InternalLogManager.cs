@@ -99,7 +99,7 @@ namespace Microsoft.Applications.Telemetry
                 // source. A null or empty token together with a null or empty source gives the empty
                 // key. GetOrAdd may run the factory more than once under contention, but only one
                 // logger is stored.
-                var logger = _loggerDictionary.GetOrAdd((tenantToken ?? string.Empty) + (source ?? string.Empty), t =>
+                return _loggerDictionary.GetOrAdd((tenantToken ?? string.Empty) + (source ?? string.Empty), t =>
                 {
                     var internalLogger = new InternalLogger(
                         recordSink,
@@ -114,7 +114,6 @@ namespace Microsoft.Applications.Telemetry
                     }
                     return internalLogger;
                 });
-                return logger;
             }
             finally
             {

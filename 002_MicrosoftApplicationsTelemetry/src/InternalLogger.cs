@@ -63,9 +63,7 @@ namespace Microsoft.Applications.Telemetry
                 // constructor, because settings can arrive by either route.
                 this._semanticContext = new SemanticContext(_settings, false);
 
-                string libraryName = LibraryInfo.LibraryName;
-                string libraryVersion = LibraryInfo.LibraryVersion;
-                _sdkNameAndVersion = libraryName + "-" + libraryVersion;
+                _sdkNameAndVersion = LibraryInfo.LibraryName + "-" + LibraryInfo.LibraryVersion;
 
                 // Logging stays disabled until settings exist. A logger built without them still
                 // validates arguments but drops every event.
@@ -101,9 +99,7 @@ namespace Microsoft.Applications.Telemetry
             {
                 this._semanticContext = new SemanticContext(_settings, false);
 
-                string libraryName = LibraryInfo.LibraryName;
-                string libraryVersion = LibraryInfo.LibraryVersion;
-                _sdkNameAndVersion = libraryName + "-" + libraryVersion;
+                _sdkNameAndVersion = LibraryInfo.LibraryName + "-" + LibraryInfo.LibraryVersion;
 
                 this.LoggingEnabled = true;
             }
@@ -875,8 +871,7 @@ namespace Microsoft.Applications.Telemetry
 
             if (!string.IsNullOrEmpty(properties.EventType))
             {
-                string eventType = properties.EventType.ToLowerInvariant();
-                eventRecord.Type = eventType;
+                eventRecord.Type = properties.EventType.ToLowerInvariant();
             }
         }
     }

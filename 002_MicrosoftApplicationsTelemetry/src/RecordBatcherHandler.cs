@@ -57,26 +57,26 @@ namespace Microsoft.Applications.Telemetry
 
         internal void AddRecordToAppropriateBatch(RecordWithMetadata record)
         {
-            RecordBatcher value;
+            RecordBatcher batcher;
             if (!string.IsNullOrEmpty(record.TenantToken))
             {
-                if (_batcherDictionary.TryGetValue(record.TenantToken, out value))
+                if (_batcherDictionary.TryGetValue(record.TenantToken, out batcher))
                 {
-                    value.AddRecord(record);
+                    batcher.AddRecord(record);
                 }
                 else
                 {
                     // Every batcher shares the same counters, flush callback and outbound queue.
-                    value = new RecordBatcher(_settings, _batcherCounters, _maximalRecordBatchSizeInBytes,
+                    batcher = new RecordBatcher(_settings, _batcherCounters, _maximalRecordBatchSizeInBytes,
                         BatchFlushed, IsEnoughWorkForConsumersInOutboundQueue);
-                    _batcherDictionary.Add(record.TenantToken, value);
-                    value.AddRecord(record);
+                    _batcherDictionary.Add(record.TenantToken, batcher);
+                    batcher.AddRecord(record);
                 }
             }
             else
             {
-                value = _batcherDictionary[_primaryBatcher];
-                value.AddRecord(record);
+                batcher = _batcherDictionary[_primaryBatcher];
+                batcher.AddRecord(record);
             }
         }
         

@@ -119,8 +119,7 @@ namespace Microsoft.Applications.Telemetry
                     {
                         _events.TriggerPackageDropped(records, PackageDroppedArgs.Reason.Unknown);
 
-                        int recordCountForDebugging = records?.Count ?? 0;
-                        LimitingTraceLogger.TraceError("Caught exception while running RecordBatcherTask. Exception was: {0}, records count: {1}", e, recordCountForDebugging);
+                        LimitingTraceLogger.TraceError("Caught exception while running RecordBatcherTask. Exception was: {0}, records count: {1}", e, records.Count);
                     }
                 }
             }

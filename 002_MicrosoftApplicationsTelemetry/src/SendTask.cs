@@ -124,8 +124,7 @@ namespace Microsoft.Applications.Telemetry
 
         private DataPackage CreateDataPackage(IEnumerable<Record> records)
         {
-            var package = new DataPackage(_settings.Source, records);
-            return package;
+            return new DataPackage(_settings.Source, records);
         }
 
         private void DisposeRecords(DataPackage p)

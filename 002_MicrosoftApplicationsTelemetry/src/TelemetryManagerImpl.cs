@@ -348,8 +348,7 @@ namespace Microsoft.Applications.Telemetry
             await Loop.WaitForConditionAsync(
                 () =>
                 {
-                    int numOfRecordsNotInSecondaryQueues = _inboundQueueManager.GetNumOfRecordsNotInSecondaryQueues();
-                    return numOfRecordsNotInSecondaryQueues == 0;
+                    return _inboundQueueManager.GetNumOfRecordsNotInSecondaryQueues() == 0;
                 },
                 _settings.WaitUntilNoRecordsTimeout.Add(stopwatch.Elapsed.Negate()),
                 _settings.WaitUntilNoRecordsCheckingInterval);
@@ -385,8 +384,7 @@ namespace Microsoft.Applications.Telemetry
                 _counters.RecordBatcherTaskCounters.RecordQueueSize(
                     _inboundQueueManager.GetPrimaryToBatcherQueueCount(false));
 
-                int sendTaskQueueLength = _toSenderQueue.CountWithoutLock;
-                _counters.SendTaskCounters.RecordQueueLength(sendTaskQueueLength);
+                _counters.SendTaskCounters.RecordQueueLength(_toSenderQueue.CountWithoutLock);
 
                 // Stats counters are cleared once per StatsResetInterval, so they show recent
                 // activity rather than totals since start.

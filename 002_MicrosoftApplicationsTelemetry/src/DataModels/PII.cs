@@ -29,7 +29,7 @@ namespace Microsoft.Applications.Telemetry.DataModels {
       }
   
   
-      public static new string GetFullyQualifiedName()
+      public static string GetFullyQualifiedName()
       {
           return __internal.sc_structQualifiedName;
       }

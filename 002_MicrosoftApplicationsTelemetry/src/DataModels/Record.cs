@@ -2252,14 +2252,14 @@ namespace Microsoft.Applications.Telemetry.DataModels {
 			#endregion
 
 			#region Context
-			uint p0 = (uint)this.m_Context.Count;
+			uint p2 = (uint)this.m_Context.Count;
 	
-			if (omitProperties || 0 != p0)
+			if (omitProperties || 0 != p2)
 			{
 				writer.WriteFieldBegin(BondDataType.BT_LIST, 2, Schema.Context_meta);
 
-				writer.WriteContainerBegin(p0, BondDataType.BT_STRING);
-				for (int i = 0; i < (long)p0; i++)
+				writer.WriteContainerBegin(p2, BondDataType.BT_STRING);
+				for (int i = 0; i < p2; i++)
 				{
 					writer.WriteString(this.m_Context[i]);
 				}
@@ -2414,7 +2414,7 @@ namespace Microsoft.Applications.Telemetry.DataModels {
 				writer.WriteFieldBegin(BondDataType.BT_LIST, 12, Schema.TargetUsers_meta);
 
 				writer.WriteContainerBegin(p12, BondDataType.BT_STRING);
-				for (int i = 0; i < (long)p12; i++)
+				for (int i = 0; i < p12; i++)
 				{
 					writer.WriteString(this.m_TargetUsers[i]);
 				}
@@ -2492,7 +2492,7 @@ namespace Microsoft.Applications.Telemetry.DataModels {
 						uint p1 = (uint)(element.Value != null ? element.Value.Count : 0);
 						writer.WriteContainerBegin(p1, BondDataType.BT_INT64);
 
-						for (int i = 0; i < (long)p1; i++)
+						for (int i = 0; i < p1; i++)
 						{
 							writer.WriteInt64(element.Value[i]);
 						}
@@ -2616,7 +2616,7 @@ namespace Microsoft.Applications.Telemetry.DataModels {
 				writer.WriteFieldBegin(BondDataType.BT_LIST, 22, Schema.TargetUsersComposite_meta);
 
 				writer.WriteContainerBegin(p22, BondDataType.BT_STRUCT);
-				for (int i = 0; i < (long)p22; i++)
+				for (int i = 0; i < p22; i++)
 				{
 					this.m_TargetUsersComposite[i].Write(writer);
 				}
@@ -3285,8 +3285,8 @@ namespace Microsoft.Applications.Telemetry.DataModels {
 						result = result && (null == that_element || that_element.Count == element.Value.Count);
 						if (result && null != that_element && 0 != that_element.Count)
 						{
-							List<long>.Enumerator thisEnum = that_element.GetEnumerator();
-							List<long>.Enumerator thatEnum = element.Value.GetEnumerator();
+							List<long>.Enumerator thatEnum = that_element.GetEnumerator();
+							List<long>.Enumerator thisEnum = element.Value.GetEnumerator();
 							while (thisEnum.MoveNext() && thatEnum.MoveNext())
 							{
 								result = result && thisEnum.Current == thatEnum.Current;

@@ -315,8 +315,7 @@ namespace Microsoft.Applications.Telemetry.DataModels
             Microsoft.Bond.IProtocolReader reader,
             Microsoft.Bond.IBondSerializable schema)
         {
-            Microsoft.Bond.IProtocolReader bondReader = Microsoft.Bond.ProtocolHelper.CreateReader(reader, schema);
-            Read(bondReader);
+            Read(Microsoft.Bond.ProtocolHelper.CreateReader(reader, schema));
         }
 
         protected void ReadUntagged(Microsoft.Bond.IProtocolReader reader)
@@ -914,9 +913,9 @@ namespace Microsoft.Applications.Telemetry.DataModels
 
             static Schema()
             {
-                System.Text.StringBuilder qualifiedName = new System.Text.StringBuilder();
-                qualifiedName.Append("User");
-                meta.name = qualifiedName.ToString();
+                System.Text.StringBuilder builder = new System.Text.StringBuilder();
+                builder.Append("User");
+                meta.name = builder.ToString();
         
                 meta.qualified_name = "Microsoft.Applications.Telemetry.DataModels." + meta.name;
 

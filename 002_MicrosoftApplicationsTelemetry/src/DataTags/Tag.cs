@@ -27,8 +27,8 @@ namespace Microsoft.Applications.Telemetry.DataTags
                     }
                     else
                     {
-                        var iTag = obj as IDataTagWrapper;
-                        piiTag = iTag == null ? null : iTag.DataTag as PIITag;
+                        var tagWrapper = obj as IDataTagWrapper;
+                        piiTag = tagWrapper == null ? null : tagWrapper.DataTag as PIITag;
                         if (piiTag != null)
                         {
                             piiTag.UpdateKey(i.ToString());
@@ -99,8 +99,7 @@ namespace Microsoft.Applications.Telemetry.DataTags
 
         public static ExtensionInt64Tag WithExtInt64(string key, Int64 value)
         {
-            // Int64 and long are the same type, so this cast changes nothing.
-            return new ExtensionInt64Tag(key, (long)value);
+            return new ExtensionInt64Tag(key, value);
         }
 
         public static ExtensionDoubleTag WithExtDouble(string key, double value)

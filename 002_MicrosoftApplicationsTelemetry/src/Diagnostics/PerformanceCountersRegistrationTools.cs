@@ -31,7 +31,7 @@ namespace Microsoft.Applications.Telemetry.Diagnostics
         /// <summary>
         /// This is the list of stats counters that will be initialized.
         /// </summary>
-        private readonly List<StatsCounter> _statsCounter;
+        private readonly List<StatsCounter> _statsCounters;
 
         /// <summary>
         /// This will keep track of whether the counters are created already.
@@ -45,7 +45,7 @@ namespace Microsoft.Applications.Telemetry.Diagnostics
         public PerformanceCountersRegistrationTools(string categoryName, bool countersEnabled)
         {
             _creationDatasOfCountersToBeCreated = new List<CounterCreationData>();
-            _statsCounter = new List<StatsCounter>();
+            _statsCounters = new List<StatsCounter>();
 
             CategoryName = categoryName;
             CountersCreatable = CanPerformanceCountersBeCreated();
@@ -91,7 +91,7 @@ namespace Microsoft.Applications.Telemetry.Diagnostics
 
         public IEnumerable<StatsCounter> GetAllStatsCounters()
         {
-            return _statsCounter;
+            return _statsCounters;
         }
 
         /// <summary>
@@ -149,9 +149,9 @@ namespace Microsoft.Applications.Telemetry.Diagnostics
             this.CleanUp += onCleanUp;
         }
 
-        public void RegisterStatCounter(StatsCounter statsCounters)
+        public void RegisterStatCounter(StatsCounter statsCounter)
         {
-            _statsCounter.Add(statsCounters);
+            _statsCounters.Add(statsCounter);
         }
 
         /// <summary>

@@ -217,8 +217,7 @@ namespace Microsoft.Applications.Telemetry.Settings
             }
             else
             {
-                var o = Activator.CreateInstance(fieldInfo.FieldType, stringArgs);
-                return new[] { o };
+                return new[] { Activator.CreateInstance(fieldInfo.FieldType, stringArgs) };
             }
             return arguments;
         }

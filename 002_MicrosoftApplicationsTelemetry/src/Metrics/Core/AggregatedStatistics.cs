@@ -90,14 +90,13 @@ namespace Microsoft.Applications.Telemetry.Metrics.Core
         public static AggregatedStatistics Merge(AggregatedStatistics statistics1, AggregatedStatistics statistics2)
         {
             // Both inputs stay unchanged, and the result is a new object.
-            var mergedDataStatiscs = DataStatistics.Merge(statistics1.DataStatistics, statistics2.DataStatistics);
+            var mergedDataStatistics = DataStatistics.Merge(statistics1.DataStatistics, statistics2.DataStatistics);
             // Fails the boundary-equality precondition unless both histograms have the same
             // boundaries.
             var mergedHistogram = FixedBoundaryHistogram.Merge(statistics1.Histogram, statistics2.Histogram);
 
             // Duration is not carried over, so the merged result starts with TimeSpan.Zero.
-            var result = new AggregatedStatistics(mergedDataStatiscs, mergedHistogram);
-            return result;
+            return new AggregatedStatistics(mergedDataStatistics, mergedHistogram);
         }
 
         public static AggregatedStatistics FromOptions(MetricOptions options)
@@ -106,8 +105,7 @@ namespace Microsoft.Applications.Telemetry.Metrics.Core
             // The histogram constructor sorts the options' boundary array in place and may keep a
             // reference to it.
             var histogram = new FixedBoundaryHistogram(options.HistogramBoundaries);
-            var aggregated = new AggregatedStatistics(stats, histogram);
-            return aggregated;
+            return new AggregatedStatistics(stats, histogram);
         }
     }
 

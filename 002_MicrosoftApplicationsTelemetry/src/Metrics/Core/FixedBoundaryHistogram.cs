@@ -100,7 +100,7 @@ namespace Microsoft.Applications.Telemetry.Metrics.Core
         {
             // Deferred: the buckets reflect the counts at enumeration time, not at the time of
             // this call.
-            return _countOfItemsInEachBucket.Select((t, i) => i == 0 ? new Bucket(Int64.MinValue, _boundaries[i], t) : new Bucket(_boundaries[i - 1], _boundaries[i], t));
+            return _countOfItemsInEachBucket.Select((count, i) => i == 0 ? new Bucket(Int64.MinValue, _boundaries[i], count) : new Bucket(_boundaries[i - 1], _boundaries[i], count));
         }
 
         /// <summary>

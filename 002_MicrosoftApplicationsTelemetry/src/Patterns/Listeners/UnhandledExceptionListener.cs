@@ -66,8 +66,8 @@ namespace Microsoft.Applications.Telemetry.Patterns.Listeners
             }
 
             // We have to manually flush the logger when our container is shutting down or our log event will not be sent to the SDK
-            var typedLogger = (TelemetryManager)(object)StaticTelemetryManager.GetInstanceForDependencyInjection();
-            typedLogger.WaitUntilAllRecordsAreSent();
+            var telemetryManager = (TelemetryManager)StaticTelemetryManager.GetInstanceForDependencyInjection();
+            telemetryManager.WaitUntilAllRecordsAreSent();
         }
 
         void UnhandledExceptionHandler(object sender, UnhandledExceptionEventArgs exceptionEvent)
