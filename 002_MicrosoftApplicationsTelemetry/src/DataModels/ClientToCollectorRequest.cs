@@ -102,9 +102,9 @@ namespace Microsoft.Applications.Telemetry.DataModels {
   
       public virtual void Read(Microsoft.Bond.IProtocolReader reader)
       {
-          if (reader.HasCapability(Microsoft.Bond.Protocol.TaggedProtocol))
+          if (reader.HasCapability(Microsoft.Bond.Protocol.TAGGED))
           {
-              if (reader.HasCapability(Microsoft.Bond.Protocol.FieldsWithContext)) {
+              if (reader.HasCapability(Microsoft.Bond.Protocol.CLONEABLE)) {
                   reader = reader.Clone();
               }
               bool isPartialStruct;
@@ -126,7 +126,7 @@ namespace Microsoft.Applications.Telemetry.DataModels {
   
       protected void ReadUntagged(Microsoft.Bond.IProtocolReader reader)
       {
-          var omitFields = reader.HasCapability(Microsoft.Bond.Protocol.FieldOmission);
+          var omitFields = reader.HasCapability(Microsoft.Bond.Protocol.CAN_OMIT_FIELDS);
           Reset();
           reader.ReadStructBegin();
           if (!omitFields || !reader.ReadFieldOmitted()) {

@@ -91,7 +91,7 @@ namespace Microsoft.Applications.Telemetry.DataModels
             // If the serialied payload doesn't have language specific field IDs, then don't use them
             // for reading this struct.
 
-            if (!reader.HasCapability(Microsoft.Bond.Protocol.TaggedProtocol))
+            if (!reader.HasCapability(Microsoft.Bond.Protocol.TAGGED))
             {
                 ReadUntagged(reader);
                 return;
@@ -104,7 +104,7 @@ namespace Microsoft.Applications.Telemetry.DataModels
             // the members from the base type always come before the members from the declared type of this
             // instance.
 
-            if (reader.HasCapability(Microsoft.Bond.Protocol.RereadingProtocol))
+            if (reader.HasCapability(Microsoft.Bond.Protocol.CLONEABLE))
             {
                 reader = reader.Clone();
             }
@@ -125,7 +125,7 @@ namespace Microsoft.Applications.Telemetry.DataModels
 
         protected void ReadUntagged(Microsoft.Bond.IProtocolReader reader)
         {
-            bool fieldOmissionEnabled = reader.HasCapability(Microsoft.Bond.Protocol.FieldOmissionProtocol);
+            bool fieldOmissionEnabled = reader.HasCapability(Microsoft.Bond.Protocol.CAN_OMIT_FIELDS);
 
             Reset();
 
@@ -539,7 +539,7 @@ namespace Microsoft.Applications.Telemetry.DataModels
             // If the serialied payload doesn't have language specific field IDs, then don't use them
             // for reading this struct.
 
-            if (!reader.HasCapability(Microsoft.Bond.Protocol.TaggedProtocol))
+            if (!reader.HasCapability(Microsoft.Bond.Protocol.TAGGED))
             {
                 ReadUntagged(reader);
                 return;
@@ -552,7 +552,7 @@ namespace Microsoft.Applications.Telemetry.DataModels
             // the members from the base type always come before the members from the declared type of this
             // instance.
 
-            if (reader.HasCapability(Microsoft.Bond.Protocol.RereadingProtocol))
+            if (reader.HasCapability(Microsoft.Bond.Protocol.CLONEABLE))
             {
                 reader = reader.Clone();
             }
@@ -573,7 +573,7 @@ namespace Microsoft.Applications.Telemetry.DataModels
 
         protected void ReadUntagged(Microsoft.Bond.IProtocolReader reader)
         {
-            bool fieldOmissionEnabled = reader.HasCapability(Microsoft.Bond.Protocol.FieldOmissionProtocol);
+            bool fieldOmissionEnabled = reader.HasCapability(Microsoft.Bond.Protocol.CAN_OMIT_FIELDS);
 
             Reset();
 

@@ -17,7 +17,7 @@ namespace Microsoft.Applications.Telemetry.DataModels
         virtual public void Read(
             Microsoft.Bond.IProtocolReader reader)
         {
-            if (!reader.HasCapability(Microsoft.Bond.Protocol.StandardCompliant))
+            if (!reader.HasCapability(Microsoft.Bond.Protocol.TAGGED))
             {
                 reader.ReadStructBegin();
                 reader.ReadStructEnd();

@@ -48,10 +48,10 @@ namespace Microsoft.Applications.Telemetry.DataModels
         {
             this.Reset();
 
-            if (!reader.HasCapability(Microsoft.Bond.Protocol.StandardCompliant))
+            if (!reader.HasCapability(Microsoft.Bond.Protocol.TAGGED))
             {
                 reader.ReadStructBegin();
-                if (!reader.HasCapability(Microsoft.Bond.Protocol.FieldsCanBeOmitted) || !reader.ReadFieldOmitted())
+                if (!reader.HasCapability(Microsoft.Bond.Protocol.CAN_OMIT_FIELDS) || !reader.ReadFieldOmitted())
                 {
                     this.Number = reader.ReadString();
                 }

@@ -12,7 +12,6 @@ namespace Microsoft.Applications.Telemetry.DataModels {
 	using System.IO;
 	using System.Text;
 	using Microsoft.Bond;
-	using Microsoft.Bond.Protocols;
 
 	/// <summary>
 	/// Base class for Event and Trace
@@ -980,13 +979,13 @@ namespace Microsoft.Applications.Telemetry.DataModels {
 		/// </summary>
 		public virtual void Read(IProtocolReader reader)
 		{
-			if (false == reader.HasCapability(Protocol.IsMarshaledBond))
+			if (false == reader.HasCapability(Protocol.TAGGED))
 			{
 				this.ReadUntagged(reader);
 				return;
 			}
 
-			if (reader.HasCapability(StandardProtocolCapabilities.PullPartialStruct))
+			if (reader.HasCapability(Protocol.CLONEABLE))
 			{
 				// In-situ pull parser requires cloning, as Read is typically called on
                 // the original container reader not nested readers.
@@ -1012,7 +1011,7 @@ namespace Microsoft.Applications.Telemetry.DataModels {
 		}
 		protected void ReadUntagged(IProtocolReader reader)
 		{
-			bool omitProperties = reader.HasCapability(StandardProtocolCapabilities.FieldOmissions);
+			bool omitProperties = reader.HasCapability(Protocol.CAN_OMIT_FIELDS);
 
 			this.Reset();
 

@@ -287,13 +287,13 @@ namespace Microsoft.Applications.Telemetry.DataModels
         virtual public void Read(
             Microsoft.Bond.IProtocolReader reader)
         {
-            if (!reader.HasCapability(Bond.Protocol.StandardCompliant))
+            if (!reader.HasCapability(Bond.Protocol.TAGGED))
             {
                 this.ReadUntagged(reader);
                 return;
             }
 
-            if (reader.HasCapability(Bond.Protocol.SupportsMixedContainers))
+            if (reader.HasCapability(Bond.Protocol.CLONEABLE))
             {
                 reader = reader.Clone();
             }
@@ -320,7 +320,7 @@ namespace Microsoft.Applications.Telemetry.DataModels
 
         protected void ReadUntagged(Microsoft.Bond.IProtocolReader reader)
         {
-            bool fieldOmitted = reader.HasCapability(Bond.Protocol.FieldsCanBeOmitted);
+            bool fieldOmitted = reader.HasCapability(Bond.Protocol.CAN_OMIT_FIELDS);
 
             Reset();
             reader.ReadStructBegin();
