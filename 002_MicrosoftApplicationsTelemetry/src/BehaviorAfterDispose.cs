@@ -11,17 +11,4 @@ namespace Microsoft.Applications.Telemetry
         SilentlyIgnoreExceptionsAfterDispose = 0,
         ThrowExceptionsAfterDispose = 1,
     }
-
-    public interface ICorrelationInfoContext
-    {
-        string OperationId { get; }
-
-        string ParentOperationId { get; }
-
-        string TransactionId { get; }
-
-        void StartOperation();
-
-        void EndOperation();
-    }
 }
