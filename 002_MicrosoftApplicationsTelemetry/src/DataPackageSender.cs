@@ -109,7 +109,7 @@ namespace Microsoft.Applications.Telemetry
                     exceptionsRaisedDuringSendRetries.Add(lastExceptionRaised);
                 }
 
-                StaticTelemetryManager.UpdateMetricForIntenalKPI(TelemetryManagerMetrics.TotalCaughtExceptionsCount);
+                StaticTelemetryManager.UpdateMetricForInternalKPI(TelemetryManagerMetrics.TotalCaughtExceptionsCount);
                 _counters.RecordHttpStatus(statusCode);
 
                 TimeSpan sleepDuration;
@@ -122,7 +122,7 @@ namespace Microsoft.Applications.Telemetry
                     break;
                 }
 
-                StaticTelemetryManager.UpdateMetricForIntenalKPI(TelemetryManagerMetrics.RetriesCount);
+                StaticTelemetryManager.UpdateMetricForInternalKPI(TelemetryManagerMetrics.RetriesCount);
                 _events.TriggerPackageSendRetrying(dataPackage.Records, lastExceptionRaised, dataPackage.DataPackageId, tenantToken);
                 _counters.RecordBackoffSleepDuration(sleepDuration.TotalMilliseconds);
 

@@ -53,7 +53,7 @@ namespace Microsoft.Applications.Telemetry
         private static MetricsAggregatorBuilder _ariaMetricsAggregatorBuilder;
 
         /// <summary>
-        /// Null whenever internal KPIs are off or have been stopped; UpdateMetricForIntenalKPI
+        /// Null whenever internal KPIs are off or have been stopped; UpdateMetricForInternalKPI
         /// tolerates that.
         /// </summary>
         internal static MetricsAggregator<TelemetryManagerMetrics> AriaMetricsAggregator;
@@ -352,7 +352,7 @@ namespace Microsoft.Applications.Telemetry
             }
         }
 
-        internal static void UpdateMetricForIntenalKPI(TelemetryManagerMetrics metric, long value = 1L)
+        internal static void UpdateMetricForInternalKPI(TelemetryManagerMetrics metric, long value = 1L)
         {
             // Null when no KPI token was chosen, or after dispose. Metrics are then dropped.
             if (AriaMetricsAggregator != null)

@@ -109,7 +109,7 @@ namespace Microsoft.Applications.Telemetry.Diagnostics
         public void RecordsAdded(int recordsNumber)
         {
             _recordsAdded.IncrementBy(recordsNumber);
-            StaticTelemetryManager.UpdateMetricForIntenalKPI(TelemetryManagerMetrics.RecordsAddedByClientCount, recordsNumber);
+            StaticTelemetryManager.UpdateMetricForInternalKPI(TelemetryManagerMetrics.RecordsAddedByClientCount, recordsNumber);
 
             _recordListCount.Push(recordsNumber);
 

@@ -337,7 +337,7 @@ namespace Microsoft.Applications.Telemetry.Events
             PackageDroppedArgs args = new PackageDroppedArgs(recordsWithMetadatas.Select(record => record.Record), droppingReason, datapackageIdentifier);
             // This count enumerates recordsWithMetadatas a second time, so the sequence must be
             // re-enumerable.
-            StaticTelemetryManager.UpdateMetricForIntenalKPI(TelemetryManagerMetrics.RecordsDroppedByClientCount, recordsWithMetadatas.Count());
+            StaticTelemetryManager.UpdateMetricForInternalKPI(TelemetryManagerMetrics.RecordsDroppedByClientCount, recordsWithMetadatas.Count());
             if (AllPackageDropped == null)
             {
                 return;

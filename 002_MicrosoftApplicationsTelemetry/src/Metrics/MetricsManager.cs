@@ -121,7 +121,7 @@ namespace Microsoft.Applications.Telemetry.Metrics
             }
         }
 
-        internal static OperationMetric GetorAddOperationMetric(ILogger logger, string operationName, string instanceName = null, string objectClass = null, string objectId = null, EventProperties properties = null)
+        internal static OperationMetric GetOrAddOperationMetric(ILogger logger, string operationName, string instanceName = null, string objectClass = null, string objectId = null, EventProperties properties = null)
         {
             var currentLoggerDictionary = AllOperationMetrics.GetOrAdd(logger, t => new ConcurrentDictionary<string, OperationMetric>());
             // The first caller's objectClass, objectId and properties win. Later calls with the

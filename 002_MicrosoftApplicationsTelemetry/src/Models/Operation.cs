@@ -64,7 +64,7 @@ namespace Microsoft.Applications.Telemetry.Models
             // branch of End.
             if (enableMetrics)
             {
-                OperationMetric = MetricsManager.GetorAddOperationMetric(_logger,operationName, instanceName, objectClass, objectId, properties);
+                OperationMetric = MetricsManager.GetOrAddOperationMetric(_logger,operationName, instanceName, objectClass, objectId, properties);
                 _enableMetrics = true;
             }
             else
