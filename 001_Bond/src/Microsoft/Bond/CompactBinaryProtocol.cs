@@ -5,8 +5,8 @@ namespace Microsoft.Bond
     using System.IO;
 
     /// <summary>
-    /// Compact binary, versions 1 and 2 (the format is in /work/shared/wire-formats.md). Version 2
-    /// puts each struct's length before it, and the shorter list header for counts below 7.
+    /// Compact binary, versions 1 and 2. Version 2 puts each struct's length before it, and the
+    /// shorter list header for counts below 7.
     /// </summary>
     [CLSCompliant(false)]
     public class CompactBinaryProtocolReader : IProtocolReader
